@@ -7,7 +7,7 @@ public class ArmorItem :EquipmentItem
     public override void Equip()
     {
         base.Equip();
-        CharacterStat statData = Singleton<FightManager>.Instance.player._characterStat;
+        CharacterStats statData = Singleton<FightManager>.Instance.player._characterStat;
         statData.armor.AddModifier(ArmorModifier);
         statData.maxHealth.AddModifier(HealthModifier);
     }
@@ -15,7 +15,7 @@ public class ArmorItem :EquipmentItem
     public override void UnEquip()
     {
         base.UnEquip();
-        CharacterStat statData = Singleton<FightManager>.Instance.player._characterStat;
+        CharacterStats statData = Singleton<FightManager>.Instance.player._characterStat;
         statData.armor.RemoveModifier(ArmorModifier);
         statData.RemoveHealthModifier(HealthModifier);
         // Health is refreshed after the max-health bonus is removed.

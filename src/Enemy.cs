@@ -49,6 +49,7 @@ public class Enemy : MonoBehaviour
         target = MoreMountains.Tools.Singleton<GameSettings>.Instance.player;
         proterty = new MaterialPropertyBlock();
         mesh = GetComponentInChildren<MeshRenderer>();
+        GetComponent<TouchScript.Gestures.TapGesture>().Tapped += TappedHandler;
     }
 
     /// <summary>

@@ -77,9 +77,9 @@ public class EnemySpider : MeleeEnemy
         }
         if (entry.Animation.Name == attackFarAnim||entry.Animation.Name == attachNearAnim)
         {
-            // The idle state is restored only when the state is no further than BACKWARD in the
+            // The idle state is restored only when the state is no further than BACKSTEP in the
             // enum order.
-            if (_controller.state <= MeleeController.ActionState.BACKWARD)
+            if (_controller.state <= MeleeController.ActionState.BACKSTEP)
             {
                 _controller.skeletonAnimation.AnimationName = _controller.idleAnim;
                 _controller.state=MeleeController.ActionState.IDLE;

@@ -32,11 +32,17 @@ public class FlickSkillHandler : MonoBehaviour
         // Subscribed here and removed in OnDisable, so a disabled handler receives no flicks.
         gesture.Flicked += FLickHandler;
         tapGesture = GetComponent<TapGesture>();
+        pressGesture = GetComponent<PressGesture>();
+        pressGesture.Pressed += PressHandler;
+        releaseGesture = GetComponent<ReleaseGesture>();
+        releaseGesture.Released += ReleasedHandler;
     }
 
     private void OnDisable()
     {
         gesture.Flicked -= FLickHandler;
+        pressGesture.Pressed -= PressHandler;
+        releaseGesture.Released -= ReleasedHandler;
     }
 
     private void FLickHandler(object sender, System.EventArgs e)

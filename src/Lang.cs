@@ -76,6 +76,30 @@ public class Lang : MonoBehaviour
                 ls = new LangVi();
                 break;
 
+            case "de":
+                ls = new LangDe();
+                break;
+
+            case "es":
+                ls = new LangEs();
+                break;
+
+            case "hu":
+                ls = new LangHu();
+                break;
+
+            case "id":
+                ls = new LangId();
+                break;
+
+            case "ko":
+                ls = new LangKr();
+                break;
+
+            case "pl":
+                ls = new LangPl();
+                break;
+
         }
 
         if(ls!=null)
@@ -115,7 +139,7 @@ public class Lang : MonoBehaviour
     /// Returns the key itself when missing, so untranslated keys show up as raw text rather than
     /// blank.
     /// </summary>
-    public string word(string awd)
+    public string getText(string awd)
     {
         if(words.ContainsKey(awd))
         {

@@ -1443,6 +1443,10 @@ public class MasterController : GameCharacter {
 
     public void DoBehitted(string anim, float dur, bool isKeepVel = false)
     {
+        doBehitted = true;
+        behittedAnim = anim;
+        beHittedDuration = dur;
+        isKeepXVelocity = isKeepVel;
     }
 
     public void DoBlock()

@@ -1,4 +1,4 @@
-using UnityEngine;using Spine.Unity;using Spine.Unity.Examples;using MoreMountains.Tools;using System.Collections.Generic;using Spine;public class MeleeEnemy:Enemy{
+using UnityEngine;using Spine.Unity;using MoreMountains.Tools;using System.Collections.Generic;using Spine;public class MeleeEnemy:Enemy{
 /// <summary>
 /// The controller is fetched in Awake so it exists before Start subscribes the handlers.
 /// </summary>

@@ -4,7 +4,6 @@ using MoreMountains.InventoryEngine;
 using MoreMountains.Tools;
 using UnityEngine;
 using UnityEngine.UI;
-using Selvotor;
 using static MissionManager;
 using SIS;
 using Spine.Unity;

@@ -9,7 +9,7 @@ public class LangStore
 {
     /// <summary>
     /// Keys must match across packs for the same text to switch language; a key missing from a pack
-    /// makes Lang.word return the key itself.
+    /// makes Lang.getText return the key itself.
     /// </summary>
     public Dictionary<string, string> words = new Dictionary<string, string>();
 

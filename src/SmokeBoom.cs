@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZalviTix;
-using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
 
 /// <summary>

@@ -315,10 +315,28 @@ namespace Spine.Unity
         void Update() { AnimationState.Update(Time.unscaledDeltaTime * timeScale); }
     }
 
-    /// <summary>Follows the bounding-box attachment that is on; the host sets it as the art would.</summary>
+    /// <summary>
+    /// Follows the bounding-box attachment that is on. The art keys an attachment in some
+    /// animations; here the host lists them, and the box's collider is on only while one is.
+    /// </summary>
     public class BoundingBoxFollower : MonoBehaviour
     {
+        public SkeletonAnimation skeletonAnimation;
+        public System.Collections.Generic.Dictionary<string, string> attachmentsByAnimation = new System.Collections.Generic.Dictionary<string, string>();
         public string CurrentAttachmentName { get; set; }
+
+        void Update()
+        {
+            if (skeletonAnimation == null) return;
+            transform.localScale = new Vector3(skeletonAnimation.Skeleton.FlipX ? -1f : 1f, 1f, 1f);
+            var anim = skeletonAnimation.AnimationName;
+            string attachment = null;
+            if (anim != null) attachmentsByAnimation.TryGetValue(anim, out attachment);
+            if (attachment == CurrentAttachmentName) return;
+            CurrentAttachmentName = attachment;
+            var box = GetComponent<Collider2D>();
+            if (box != null) box.enabled = attachment != null;
+        }
     }
 }
 

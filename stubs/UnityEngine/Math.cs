@@ -112,7 +112,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(float ex, float ey, float ez)
         {
-            var d = (float)Math.PI / 180f;
             return AngleAxis(ey, Vector3.up) * AngleAxis(ex, Vector3.right) * AngleAxis(ez, Vector3.forward);
         }
 

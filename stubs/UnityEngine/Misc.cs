@@ -306,3 +306,23 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The project's Resources folder: assets the host registers by path, loaded by path.
+    /// </summary>
+    public static class Resources
+    {
+        static readonly System.Collections.Generic.Dictionary<string, Object> assets = new System.Collections.Generic.Dictionary<string, Object>();
+
+        /// <summary>Host-facing: puts an asset in the Resources folder.</summary>
+        public static void Add(string path, Object asset) { assets[path] = asset; }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            Object asset;
+            return assets.TryGetValue(path, out asset) ? asset as T : null;
+        }
+    }
+}

@@ -25,7 +25,7 @@ namespace MoreMountains.InventoryEngine
 		/// <summary>
 		/// The town screen passes zero for quantity and index on open and close events.
 		/// </summary>
-		public MMInventoryEvent(MMInventoryEventType eventType, InventorySlot slot, string targetInventoryName, InventoryItem eventItem, int quantity, int index)
+		public MMInventoryEvent(MMInventoryEventType eventType, InventorySlot slot, string targetInventoryName, InventoryItem eventItem = null, int quantity = 0, int index = 0)
 		{
 			InventoryEventType = eventType;
 			Slot = slot;

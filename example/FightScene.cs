@@ -1,0 +1,275 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Spine;
+using Spine.Unity;
+using TouchScript.Gestures;
+using MoreMountains.InventoryEngine;
+using static Build;
+
+/// <summary>
+/// The fight scene as its scene file would hold it: settings, the player with its controls, the
+/// camera, the wall, the end point, the fight and mission managers, the loot bag and the prefabs.
+/// </summary>
+public static class FightScene
+{
+    public static void Make()
+    {
+        Items.Make();
+        Obj("EventSystem", null, typeof(EventSystem));
+        Obj("Lang", null, typeof(Lang));
+        var canvas = UI("Canvas", null).transform;
+
+        var ground = Obj("Ground", null, new Vector3(500, -0.5f, 0), typeof(BoxCollider2D));
+        ground.layer = GroundLayer;
+        ground.GetComponent<BoxCollider2D>().size = new Vector2(1200, 1);
+
+        var player = MakePlayer(canvas);
+        var settings = Obj("GameSettings", null, typeof(GameSettings)).GetComponent<GameSettings>();
+        settings.player = player;
+        settings.fadePanel = Panel("Fade", canvas);
+        settings.uiControl = canvas.Find("Controls").GetComponent<CanvasGroup>();
+
+        var cam = Obj("Main Camera", null, new Vector3(0, 2, -10), typeof(Camera), typeof(CameraFollower)).GetComponent<CameraFollower>();
+        cam.target = player.transform;
+        cam.min = new Vector3(0, 2, -10);
+        cam.max = new Vector3(115, 6, -10);
+        cam.offset_1 = new Vector3(3, 2, 0);
+        cam.offset_2 = new Vector3(5, 2, 0);
+        cam.focusOffset = new Vector3(0, 2, 0);
+        cam.rigidbodyFactor = new Vector3(0.2f, 0, 0);
+
+        var wall = Obj("InvisibleWall", null, typeof(BoxCollider2D), typeof(InvisibleWall));
+        wall.GetComponent<BoxCollider2D>().isTrigger = true;
+        wall.GetComponent<BoxCollider2D>().size = new Vector2(1, 20);
+        var end = Obj("EndPoint", null, new Vector3(100, 0, 0), typeof(BoxCollider2D), typeof(EndPoint));
+        end.GetComponent<BoxCollider2D>().isTrigger = true;
+        end.GetComponent<BoxCollider2D>().size = new Vector2(2, 20);
+
+        var map = Obj("MapManager", null, typeof(RandomMapManager)).GetComponent<RandomMapManager>();
+        map.map = new[] {
+            new RandomMapManager.MapPack { mainMap = MapPrefab("Forest"), rdElementsBg = new[] { Piece("Tree"), Piece("Rock") },
+                rdElementsFg = new[] { Piece("Grass") }, bgColor = new Color(0.2f, 0.4f, 0.3f) },
+            new RandomMapManager.MapPack { mainMap = MapPrefab("Cave"), rdElementsBg = new[] { Piece("Stalagmite") },
+                rdElementsFg = new Transform[0], bgColor = new Color(0.1f, 0.1f, 0.15f) }
+        };
+
+        var fight = Obj("FightManager", null, typeof(FightManager)).GetComponent<FightManager>();
+        fight.player = player;
+        fight.mapManager = map;
+        fight.endPoint = end.transform;
+        fight.enemyPrefabs = new Enemy[] { EnemyPrefab<EnemyDummy>("Dummy") };
+        var hpCanvas = Obj("EnemyHpCanvas", null);
+        var bar = UI("EnemyHealthBar", hpCanvas.transform, typeof(Slider));
+        bar.SetActive(false);
+        fight.EnemyHealthBar = bar.GetComponent<Slider>();
+
+        var bag = Obj("MainInventory", null, typeof(Inventory)).GetComponent<Inventory>();
+        var loot = Obj("LootManager", null, typeof(LootManager)).GetComponent<LootManager>();
+        loot.dropInventory = bag;
+        loot.dropItems = new InventoryItem[] { null, Items.CoinCommon, Items.CoinEpic };
+        loot.foodParticlePrefab = Prefab(Obj("FoodParticles", null, typeof(ParticleSystem), typeof(ParticleSeek)).GetComponent<ParticleSeek>());
+        loot.bossChest = Hidden("BossChestShown", canvas);
+        Obj("InventorieHelper", null, typeof(InventorieHelper)).GetComponent<InventorieHelper>().Inventories = new[] { bag };
+
+        var bagInput = MakeBag(canvas);
+        MakeMission(canvas, bag, bagInput);
+        MakeCommonUI(canvas);
+    }
+
+    /// <summary>
+    /// The escape key, the message boxes and the gem shop, which both scenes have.
+    /// </summary>
+    public static void MakeCommonUI(Transform canvas)
+    {
+        Obj("EscapeHandler", null, typeof(EscapeHandler));
+        var messages = Obj("MessageManager", canvas, typeof(MessageManager)).GetComponent<MessageManager>();
+        messages.messagePanel = Hidden("MessagePanel", canvas);
+        messages.titleTxt = Label("Title", messages.messagePanel.transform);
+        messages.messageTxt = Label("Message", messages.messagePanel.transform);
+        messages.confirmPanel = Hidden("ConfirmPanel", canvas);
+        messages.confirmTitleTxt = Label("Title", messages.confirmPanel.transform);
+        messages.confirmMessageTxt = Label("Message", messages.confirmPanel.transform);
+        messages.yesBtn = Btn("Yes", messages.confirmPanel.transform);
+        messages.yesLabelTxt = Label("YesLabel", messages.yesBtn.transform);
+        messages.successObj = Hidden("Success", canvas);
+        var shop = Obj("GemShopManager", canvas, typeof(GemShopManager)).GetComponent<GemShopManager>();
+        shop._shop = Hidden("GemShop", canvas);
+    }
+
+    static Player MakePlayer(Transform canvas)
+    {
+        var go = Obj("Player", null, new Vector3(2, 0, 0), typeof(Rigidbody2D), typeof(CharacterStats), typeof(PlayerHealth),
+            typeof(PlayerDialogue), typeof(MasterController), typeof(Player), typeof(FlickGesture), typeof(PressGesture),
+            typeof(ReleaseGesture), typeof(FlickSkillHandler));
+        go.tag = "Player";
+        var body = Obj("Body", go.transform, typeof(PolygonCollider2D));
+        body.tag = "Player";
+        body.layer = PlayerLayer;
+        body.GetComponent<PolygonCollider2D>().points = Box(1, 2);
+
+        var data = new SkeletonData();
+        data.Define("attack", 0.8f, Ev("XVelocity", 0.05f, 0.5f), Ev("Sound", 0.1f, s: "Skill/punch"), Ev("Pause", 0.4f), Ev("UnlockUltimate", 0.6f));
+        data.Define("downstrike", 0.8f, Ev("Pause", 0.3f));
+        data.Define("charge", 0.6f, Ev("Pause", 0.1f));
+        data.Define("headpunch", 0.6f);
+        data.Define("ultimate", 1.2f);
+        var skeleton = Skeleton(go.transform, data);
+
+        var box = Obj("AttackBox", go.transform, typeof(BoxCollider2D), typeof(BoundingBoxFollower));
+        box.GetComponent<BoxCollider2D>().isTrigger = true;
+        box.GetComponent<BoxCollider2D>().offset = new Vector2(1.2f, 1);
+        box.GetComponent<BoxCollider2D>().size = new Vector2(1.6f, 1.6f);
+        box.GetComponent<BoxCollider2D>().enabled = false;
+        var follower = box.GetComponent<BoundingBoxFollower>();
+        follower.skeletonAnimation = skeleton;
+        follower.attachmentsByAnimation["attack"] = "Punch";
+        follower.attachmentsByAnimation["charge"] = "Charge";
+        follower.attachmentsByAnimation["headpunch"] = "PushBack";
+        follower.attachmentsByAnimation["forwardstep"] = "Dash";
+        follower.attachmentsByAnimation["downstrike"] = "KnockDown";
+        follower.attachmentsByAnimation["ultimate"] = "Ultimate";
+
+        var mc = go.GetComponent<MasterController>();
+        mc.primaryCollider = body.GetComponent<PolygonCollider2D>();
+        mc.skeletonAnimation = skeleton;
+        mc.groundMask = 1 << GroundLayer;
+        mc.characterMask = 1 << EnemyLayer;
+        mc.movingFriction = 0.2f;
+        mc.idleAnim = "idle"; mc.walkAnim = "walk"; mc.runAnim = "run"; mc.jumpAnim = "jump"; mc.fallAnim = "fall";
+        mc.attackAnim = "attack"; mc.clearAttackAnim = "clear"; mc.chargeAnim = "charge"; mc.counterAnim = "counter";
+        mc.blockAnim = "block"; mc.knockDownAnim = "knockdown"; mc.stunAnim = "stun"; mc.downStrikeAnim = "downstrike";
+        mc.headPunchAnim = "headpunch"; mc.ultimateAnim = "ultimate"; mc.behittedAnim = "behitted"; mc.impactHitAnim = "impact";
+        mc.backStepAnim = "backstep"; mc.forwardStepAnim = "forwardstep"; mc.shieldBeHittedAnim = "shield"; mc.pushAnim = "push";
+        mc.deadAnim = "dead"; mc.reviveAnim = "revive"; mc.actionAnim = "action";
+        mc.beHittedDuration = 0.4f;
+
+        var controls = Panel("Controls", canvas).transform;
+        var player = go.GetComponent<Player>();
+        player.AttackBtn = Control("AttackBtn", controls);
+        player.AttackButton = player.AttackBtn.GetComponent<PlayerInputButton>();
+        player.ChargeBtn = Control("ChargeBtn", controls);
+        player.HeadPunchBtn = Control("HeadPunchBtn", controls);
+        player.ForwadStepBtn = Control("ForwadStepBtn", controls);
+        player.DownStrikeBtn = Control("DownStrikeBtn", controls);
+        player.LeftBtn = Control("LeftBtn", controls).GetComponent<CanvasGroup>();
+        player.RightBtn = Control("RightBtn", controls).GetComponent<CanvasGroup>();
+        player.rageFlashObj = Hidden("RageFlash", canvas);
+
+        var health = go.GetComponent<PlayerHealth>();
+        health.healthSlider = UI("PlayerHp", canvas, typeof(Slider)).GetComponent<Slider>();
+        health.healthTxt = Label("PlayerHpText", canvas);
+        var dialogue = go.GetComponent<PlayerDialogue>();
+        dialogue.bubble = Hidden("Bubble", canvas);
+        dialogue.messageTxt = Label("Text", dialogue.bubble.transform);
+        return player;
+    }
+
+    static GameObject Control(string name, Transform parent)
+    {
+        return UI(name, parent, typeof(CanvasGroup), typeof(PlayerInputButton));
+    }
+
+    static Transform MapPrefab(string name)
+    {
+        var map = Obj(name, null, new Vector3(0, 0, 5));
+        Obj("BackGround", map.transform);
+        Obj("ForeGround", map.transform);
+        return Prefab(map.transform);
+    }
+
+    static Transform Piece(string name) { return Prefab(Obj(name, null).transform); }
+
+    /// <summary>
+    /// An enemy: body on the enemy layer, skeleton, bite box, HP anchor and tap gesture.
+    /// </summary>
+    public static T EnemyPrefab<T>(string name) where T : MeleeEnemy
+    {
+        var go = Obj(name, null, typeof(Rigidbody2D), typeof(EnemyHealth), typeof(MeleeController), typeof(T), typeof(TapGesture));
+        var body = Obj("Body", go.transform, typeof(PolygonCollider2D));
+        body.layer = EnemyLayer;
+        body.GetComponent<PolygonCollider2D>().points = Box(1, 2);
+        var data = new SkeletonData();
+        data.Define("attack", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
+        var skeleton = Skeleton(go.transform, data);
+        var box = Obj("AttackBox", go.transform, typeof(BoxCollider2D), typeof(BoundingBoxFollower));
+        box.GetComponent<BoxCollider2D>().isTrigger = true;
+        box.GetComponent<BoxCollider2D>().offset = new Vector2(0.9f, 1);
+        box.GetComponent<BoxCollider2D>().size = new Vector2(1f, 1f);
+        box.GetComponent<BoxCollider2D>().enabled = false;
+        box.GetComponent<BoundingBoxFollower>().skeletonAnimation = skeleton;
+        box.GetComponent<BoundingBoxFollower>().attachmentsByAnimation["attack"] = "Bite";
+
+        var mc = go.GetComponent<MeleeController>();
+        mc.primaryCollider = body.GetComponent<PolygonCollider2D>();
+        mc.skeletonAnimation = skeleton;
+        mc.groundMask = 1 << GroundLayer;
+        mc.characterMask = 1 << PlayerLayer;
+        mc.movingFriction = 0.2f;
+        mc.idleAnim = "idle"; mc.walkAnim = "walk"; mc.runAnim = "run"; mc.jumpAnim = "jump"; mc.fallAnim = "fall";
+        mc.attackAnim = "attack"; mc.clearAttackAnim = "clear"; mc.knockDownAnim = "knockdown"; mc.stunAnim = "stun";
+        mc.behittedAnim = "behitted"; mc.backStepAnim = "backstep"; mc.forwardStepAnim = "forwardstep";
+        mc.walkSpeed = 1; mc.runSpeed = 3; mc.beHittedDuration = 0.5f;
+        go.GetComponent<EnemyHealth>().hpPosition = Obj("HpPosition", go.transform, new Vector3(0, 2.5f, 0)).transform;
+
+        var enemy = go.GetComponent<T>();
+        enemy.OverallRate = 3;
+        var hit = Obj("PunchHit", null);
+        Obj("Sprite", hit.transform, typeof(SpriteRenderer));
+        enemy.punchHitPrefab = Prefab(hit);
+        enemy.deadHitPrefab = Prefab(Obj("DeadHit", null));
+        return Prefab(enemy);
+    }
+
+    static InventoryInputManager MakeBag(Transform canvas)
+    {
+        var ui = Obj("BagInput", canvas, typeof(CanvasGroup), typeof(InventoryInputManager)).GetComponent<InventoryInputManager>();
+        ui.TargetInventoryContainer = UI("BagContainer", canvas, typeof(CanvasGroup), typeof(Animator)).GetComponent<CanvasGroup>();
+        ui.TargetInventoryContainer.alpha = 0;
+        ui.Overlay = Panel("Overlay", canvas);
+        ui.Overlay.alpha = 0;
+        var display = UI("BagDisplay", ui.TargetInventoryContainer.transform, typeof(InventoryDisplay)).GetComponent<InventoryDisplay>();
+        display.TargetInventoryName = "MainInventory";
+        display.InventoryGrid = new[] { UI("Grid", display.transform, typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>() };
+        ui.TargetInventoryDisplay = display;
+        return ui;
+    }
+
+    static void MakeMission(Transform canvas, Inventory bag, InventoryInputManager bagInput)
+    {
+        var go = UI("MissionUI", canvas, typeof(CanvasGroup), typeof(Animator), typeof(MissionManager));
+        var m = go.GetComponent<MissionManager>();
+        var t = go.transform;
+        var slot = UI("SlotDisplay", null, typeof(SlotDisplay)).GetComponent<SlotDisplay>();
+        slot.icon = UI("Icon", slot.transform, typeof(Image)).GetComponent<Image>();
+        slot.quantityTxt = Label("Quantity", slot.transform);
+        m.slotDisplayPref = Prefab(slot);
+        m.txtFp = Label("FoodCounter", canvas);
+        m.vicotryObj = Hidden("Victory", canvas);
+        m.conditionObj = UI("Condition", canvas);
+        m.FailPanel = Panel("FailPanel", t);
+        m.VictoryPanel = Panel("SummaryPanel", t);
+        m.victoryMessage = Panel("VictoryMessage", t);
+        foreach (var p in new[] { m.FailPanel, m.VictoryPanel, m.victoryMessage }) p.alpha = 0;
+        m.victoryItemsCountHolder = UI("ItemsHolder", m.VictoryPanel.transform).transform;
+        m.eslaptedTimeTxt = Label("ElapsedTime", m.VictoryPanel.transform);
+        m.lvUpCountTxt = Label("LevelUps", m.VictoryPanel.transform);
+        m.expGainTxt = Label("ExpGain", m.VictoryPanel.transform);
+        m.fpCompleteTxt = Label("Food", m.VictoryPanel.transform);
+        m.txt_coins = Label("Coins", m.VictoryPanel.transform);
+        m.txt_metals = Label("Gems", m.VictoryPanel.transform);
+        m.victoryTitle = Label("Title", m.VictoryPanel.transform);
+        m.looted = UI("Looted", m.VictoryPanel.transform);
+        m.penaltyMess = Hidden("Penalty", m.VictoryPanel.transform);
+        m.mainInventory = bag;
+        m.UiAnim = go.GetComponent<Animator>();
+        m.failSkel = UI("FailSkel", m.FailPanel.transform, typeof(SkeletonGraphic)).GetComponent<SkeletonGraphic>();
+        m.failSkelPanel = UI("FailSkelPanel", m.VictoryPanel.transform, typeof(SkeletonGraphic)).GetComponent<SkeletonGraphic>();
+        m.victorySkel = UI("VictorySkel", m.VictoryPanel.transform, typeof(SkeletonGraphic)).GetComponent<SkeletonGraphic>();
+        m.victorySkelMess = UI("VictorySkelMess", m.victoryMessage.transform, typeof(SkeletonGraphic)).GetComponent<SkeletonGraphic>();
+        m.gemAmount = Label("GemCost", m.FailPanel.transform);
+        m.revivePotionAmount = Hidden("RevivePotion", m.FailPanel.transform);
+        m.inventoryInput = bagInput;
+        m.surrenderObj = Hidden("Surrender", canvas);
+    }
+}

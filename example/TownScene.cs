@@ -1,0 +1,5 @@
+public static class TownScene
+{
+    public static void Make() { }
+    public static string Report() { return ""; }
+}
