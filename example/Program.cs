@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using MoreMountains.Tools;
+using MoreMountains.InventoryEngine;
 
 /// <summary>
 /// The start: registers the scenes, loads the one asked for, runs the frame loop with a short
@@ -69,6 +70,18 @@ public static class Program
     {
         Host.LoadScene("Town");
         Host.RunSeconds(0.5f);
-        Console.WriteLine("Town loaded: " + TownScene.Report());
+        Console.WriteLine("Town: " + TownScene.Report());
+        InventoriesManager.instance.RandomMerchantItem();
+        InventoryInputInTown.instance.ToggleInventoryByIndex(0);
+        Host.RunSeconds(0.5f);
+        var merchant = InventoriesManager.instance.MerchantInventory;
+        Console.WriteLine("Merchant open (panel alpha " + InventoryInputInTown.instance.GroupOfInventory[0].alpha + "):");
+        foreach (var item in merchant.Content.Where(i => !MoreMountains.InventoryEngine.InventoryItem.IsNull(i)))
+        {
+            Console.WriteLine("  " + item.ItemID + " " + item.GetSlotRarity() + ": " + InventoriesManager.GetFormatItemCost(item) + " " + item.GetCurrencyType());
+        }
+        InventoryInputInTown.instance.ToggleInventoryByIndex(0);
+        Host.RunSeconds(0.5f);
+        Console.WriteLine("Merchant closed (panel alpha " + InventoryInputInTown.instance.GroupOfInventory[0].alpha + ")");
     }
 }
