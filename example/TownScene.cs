@@ -11,7 +11,7 @@ using static Build;
 /// </summary>
 public static class TownScene
 {
-    public static InventoryInputManager MerchantInput, EmbrakInput, BagInput, BlacksmithInput;
+    public static InventoryInputManager MerchantInput, EmbrakInput, BagInput, CharacterInput;
 
     public static void Make()
     {
@@ -74,7 +74,7 @@ public static class TownScene
         UI("Icon", cost.transform, typeof(Image));
         Label("Price", cost.transform);
         merchantDisplay.costPref = Prefab(cost);
-        var townDisplay = Display<InventoryDisplay>("TownDisplay", panels[1].transform, "TownInventory");
+        var townDisplay = Display<InventoryDisplay>("TownDisplay", panels[1].transform, "TownInventory", 3);
         var bagDisplay = Display<InventoryDisplay>("BagDisplay", panels[1].transform, "MainInventory");
         var weaponDisplay = Display<InventoryDisplay>("WeaponDisplay", panels[1].transform, "WeaponInventory");
         var maskDisplay = Display<InventoryDisplay>("MaskDisplay", panels[1].transform, "MaskInventory");
@@ -126,7 +126,7 @@ public static class TownScene
         MerchantInput = InputFor("MerchantInput", canvas, merchantDisplay, upgrade);
         EmbrakInput = InputFor("EmbrakInput", canvas, embrakDisplay, upgrade);
         BagInput = InputFor("BagInput", canvas, bagDisplay, upgrade);
-        BlacksmithInput = InputFor("BlacksmithInput", canvas, townDisplay, upgrade);
+        CharacterInput = InputFor("CharacterInput", canvas, townDisplay, upgrade);
         var merchantDetail = Details("MerchantDetails", panels[0].transform);
         merchantDetail.buyBtn.onClick.AddListener(() => MerchantInput.Buy(town));
         var embrakDetail = Details("EmbrakDetails", panels[3].transform);
@@ -144,11 +144,14 @@ public static class TownScene
         return inventory;
     }
 
-    static T Display<T>(string name, Transform parent, string inventory) where T : InventoryDisplay
+    /// <summary>
+    /// A display with a grid for each tab of 16 slots.
+    /// </summary>
+    static T Display<T>(string name, Transform parent, string inventory, int tabs = 1) where T : InventoryDisplay
     {
         var display = UI(name, parent, typeof(T)).GetComponent<T>();
         display.TargetInventoryName = inventory;
-        display.InventoryGrid = new[] { UI("Grid", display.transform, typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>() };
+        display.InventoryGrid = Enumerable.Range(0, tabs).Select(i => UI("Grid" + i, display.transform, typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>()).ToArray();
         return display;
     }
 
