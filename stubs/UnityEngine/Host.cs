@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not the real engine): the host-facing side. It keeps the scene's
 // objects, calls the script messages by reflection (Awake, OnEnable, Start, FixedUpdate, Update,
-// LateUpdate, OnDisable, OnDestroy), runs coroutines and Invoke on a simulated clock, clones
+// LateUpdate, OnDisable, OnDestroy, OnApplicationQuit), runs coroutines and Invoke on a simulated clock, clones
 // object trees for Instantiate, loads scenes from builders registered in code, and runs frames.
 using System;
 using System.Collections;
@@ -33,6 +33,7 @@ namespace UnityEngine
         static List<Component> pendingAwake;
         static string pendingScene;
         static bool inFrame;
+        static bool quitSent;
 
         public static bool QuitRequested { get; internal set; }
         public static string ActiveScene { get; private set; }
@@ -95,6 +96,12 @@ namespace UnityEngine
         public static void RunFrames(int count)
         {
             for (var i = 0; i < count && !QuitRequested; i++) Frame();
+            if (QuitRequested && !quitSent) {
+                quitSent = true;
+                foreach (var mb in Behaviours()) {
+                    if (Live(mb)) Call(mb, "OnApplicationQuit", null);
+                }
+            }
         }
 
         public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / FrameTime - 1e-4)); }
@@ -114,6 +121,7 @@ namespace UnityEngine
             pendingScene = null;
             inFrame = false;
             QuitRequested = false;
+            quitSent = false;
             ActiveScene = null;
             FrameCount = 0;
             Time.Reset();
