@@ -78,6 +78,24 @@ public static class FightScene
     }
 
     /// <summary>
+    /// The first fight: no tunnel, the tutorial on the player spawns its own enemies.
+    /// </summary>
+    public static void MakeTutorial()
+    {
+        Make();
+        var fight = Object.FindObjectsOfType<FightManager>()[0];
+        fight.mapManager = null;
+        var canvas = fight.player.AttackBtn.transform.parent.parent;
+        var tutorial = fight.player.gameObject.AddComponent<PlayerTutorial>();
+        tutorial.enemyPref = fight.enemyPrefabs[0];
+        tutorial.guideElement = UI("Guide", canvas).GetComponent<RectTransform>();
+        tutorial.circleGuide = Hidden("CircleGuide", canvas);
+        tutorial.arrowGuide = Hidden("ArrowGuide", canvas);
+        tutorial.swipeLeft = Hidden("SwipeGuide", canvas);
+        tutorial.gesture = fight.player.GetComponent<FlickGesture>();
+    }
+
+    /// <summary>
     /// The escape key, the message boxes and the gem shop, which both scenes have.
     /// </summary>
     public static void MakeCommonUI(Transform canvas)

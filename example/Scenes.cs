@@ -9,6 +9,7 @@ public static class Scenes
     {
         Host.RegisterScene("Fight", FightScene.Make);
         Host.RegisterScene("Town", TownScene.Make);
+        Host.RegisterScene("Tutorial", FightScene.MakeTutorial);
         Host.RegisterScene("1_SplashScreen", () => new GameObject("SplashScreen"));
     }
 }

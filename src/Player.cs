@@ -31,7 +31,7 @@ public class Player : MonoBehaviour, MMEventListener<MMGameEvent>
 
     public Enemy target;
     public bool isPause;
-    public float targetDistance = 8f;
+    public float targetDistance = 15f;
     public float rageByHit = 5f;
 
     /// <summary>

@@ -96,6 +96,7 @@ public class PlayerTutorial : MonoBehaviour
         Singleton<GameSettings>.Instance.ResumeGame();
         circleGuide.SetActive(false);
         attackBtn.gameObject.GetComponent<Button>().enabled = false;
+        inputPlayer.AttackButton.ButtonDownMethod -= AttDown;
         StartCoroutine(AfterKillFirstEnemy());
     }
 
