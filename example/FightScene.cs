@@ -174,13 +174,21 @@ public static class FightScene
         player.RightBtn = Control("RightBtn", controls).GetComponent<CanvasGroup>();
         player.rageFlashObj = Hidden("RageFlash", canvas);
 
-        var health = go.GetComponent<PlayerHealth>();
+        PlayerDisplay(go, canvas);
+        return player;
+    }
+
+    /// <summary>
+    /// The player's HP bar and speech bubble.
+    /// </summary>
+    public static void PlayerDisplay(GameObject player, Transform canvas)
+    {
+        var health = player.GetComponent<PlayerHealth>();
         health.healthSlider = UI("PlayerHp", canvas, typeof(Slider)).GetComponent<Slider>();
         health.healthTxt = Label("PlayerHpText", canvas);
-        var dialogue = go.GetComponent<PlayerDialogue>();
+        var dialogue = player.GetComponent<PlayerDialogue>();
         dialogue.bubble = Hidden("Bubble", canvas);
         dialogue.messageTxt = Label("Text", dialogue.bubble.transform);
-        return player;
     }
 
     static GameObject Control(string name, Transform parent)

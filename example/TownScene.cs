@@ -25,10 +25,7 @@ public static class TownScene
         player._characterStat = playerGo.GetComponent<CharacterStats>();
         player._health = playerGo.GetComponent<PlayerHealth>();
         player._playerDialog = playerGo.GetComponent<PlayerDialogue>();
-        player._health.healthSlider = UI("PlayerHp", canvas, typeof(Slider)).GetComponent<Slider>();
-        player._health.healthTxt = Label("PlayerHpText", canvas);
-        player._playerDialog.bubble = Hidden("Bubble", canvas);
-        player._playerDialog.messageTxt = Label("Text", player._playerDialog.bubble.transform);
+        FightScene.PlayerDisplay(playerGo, canvas);
 
         var settings = Obj("GameSettings", null, typeof(GameSettings)).GetComponent<GameSettings>();
         settings.player = player;

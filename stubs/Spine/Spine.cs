@@ -81,7 +81,6 @@ namespace Spine
         readonly Dictionary<string, Bone> bones = new Dictionary<string, Bone>();
         public SkeletonData Data { get; private set; }
         public bool FlipX { get; set; }
-        public bool FlipY { get; set; }
 
         public Skeleton(SkeletonData data) { Data = data; }
 
@@ -235,11 +234,6 @@ namespace Spine.Unity
     public class SpineBone : PropertyAttribute
     {
         public SpineBone(string startsWith = "", string dataField = "") { }
-    }
-
-    public class SpineEvent : PropertyAttribute
-    {
-        public SpineEvent(string startsWith = "", string dataField = "") { }
     }
 
     public class SkeletonRenderer : MonoBehaviour

@@ -543,11 +543,6 @@ namespace UnityEngine
             invokes.Add((mb, name, Time.time + delay));
         }
 
-        internal static void CancelInvokes(MonoBehaviour mb, string name)
-        {
-            invokes.RemoveAll(i => i.mb == (object)mb && (name == null || i.name == name));
-        }
-
         static void RunInvokes()
         {
             foreach (var inv in invokes.Where(i => i.time <= Time.time + 1e-5f).ToList()) {

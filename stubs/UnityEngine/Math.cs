@@ -77,7 +77,6 @@ namespace UnityEngine
             return current + d / m * maxDistanceDelta;
         }
 
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -109,11 +108,6 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public static Quaternion Euler(float ex, float ey, float ez)
-        {
-            return AngleAxis(ey, Vector3.up) * AngleAxis(ex, Vector3.right) * AngleAxis(ez, Vector3.forward);
-        }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
@@ -281,16 +275,6 @@ namespace UnityEngine
         public int value;
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(Names, layerName); }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            var m = 0;
-            foreach (var n in layerNames) {
-                var l = NameToLayer(n);
-                if (l >= 0) m |= 1 << l;
-            }
-            return m;
-        }
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }

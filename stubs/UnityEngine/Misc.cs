@@ -51,10 +51,7 @@ namespace UnityEngine
             if (Echo) Console.WriteLine(line);
         }
 
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static class Gizmos
@@ -187,7 +184,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Color backgroundColor;
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
     public class Renderer : Component

@@ -283,8 +283,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Host.EnabledChanged(mb, value);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -294,16 +292,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
-
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
 
-        public void CancelInvoke() { Host.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

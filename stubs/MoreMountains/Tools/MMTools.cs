@@ -63,12 +63,15 @@ namespace MoreMountains.Tools
     {
         public string EventName;
         public MMGameEvent(string newName) { EventName = newName; }
+    }
 
-        static MMGameEvent e;
-        public static void Trigger(string newName)
+    static class SceneInstance
+    {
+        /// <summary>The scene's component of this type, else a new object carrying one.</summary>
+        public static T FindOrCreate<T>() where T : Component
         {
-            e.EventName = newName;
-            MMEventManager.TriggerEvent(e);
+            var found = UnityEngine.Object.FindObjectOfType<T>();
+            return found != null ? found : new GameObject(typeof(T).Name).AddComponent<T>();
         }
     }
 
@@ -80,13 +83,7 @@ namespace MoreMountains.Tools
         {
             get
             {
-                if (_instance == null) {
-                    _instance = UnityEngine.Object.FindObjectOfType<T>();
-                    if (_instance == null) {
-                        var obj = new GameObject(typeof(T).Name);
-                        _instance = obj.AddComponent<T>();
-                    }
-                }
+                if (_instance == null) _instance = SceneInstance.FindOrCreate<T>();
                 return _instance;
             }
         }
@@ -105,13 +102,7 @@ namespace MoreMountains.Tools
         {
             get
             {
-                if (_instance == null) {
-                    _instance = UnityEngine.Object.FindObjectOfType<T>();
-                    if (_instance == null) {
-                        var obj = new GameObject(typeof(T).Name);
-                        _instance = obj.AddComponent<T>();
-                    }
-                }
+                if (_instance == null) _instance = SceneInstance.FindOrCreate<T>();
                 return _instance;
             }
         }
