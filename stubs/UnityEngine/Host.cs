@@ -407,7 +407,7 @@ namespace UnityEngine
                 foreach (var item in (IList)value) list.Add(Copy(item, map, depth + 1));
                 return list;
             }
-            if (type.IsClass && type.IsSerializable && (type.Namespace == null || !type.Namespace.StartsWith("System"))) {
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && (type.Namespace == null || !type.Namespace.StartsWith("System"))) {
                 var copy = memberwiseClone.Invoke(value, null);
                 map[value] = copy;
                 for (var t = type; t != null && t != typeof(object); t = t.BaseType) {
