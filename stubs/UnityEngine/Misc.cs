@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not the real engine): time on the simulated clock, the log,
-// PlayerPrefs and persistentDataPath as real files, Application.Quit, yield instructions,
+// PlayerPrefs and persistentDataPath as real files, Application.Quit, the Resources folder (assets
+// the host registers by path), yield instructions,
 // inspector attributes, and rendering, animation and particle components kept as plain data.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI, events and event system (not the real engine): UnityEvent
+// Stand-in for the Unity engine's UI, events, event system and scene loading (not the real engine): UnityEvent
 // really calls its listeners; Button, Text, Image, Slider and the layout groups are plain data; a
 // host presses a button by invoking its onClick and selects a slot with Selectable.Select.
 using System;
