@@ -102,7 +102,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isPrefab;
-        internal bool activated;
         bool _active = true;
         Transform _transform;
 
@@ -124,8 +123,6 @@ namespace UnityEngine
                 if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
             }
         }
-
-        internal GameObject(bool clone) { }
 
         internal void Attach(Component c)
         {
