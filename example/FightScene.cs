@@ -134,13 +134,7 @@ public static class FightScene
         data.Define("ultimate", 1.2f);
         var skeleton = Skeleton(go.transform, data);
 
-        var box = Obj("AttackBox", go.transform, typeof(BoxCollider2D), typeof(BoundingBoxFollower));
-        box.GetComponent<BoxCollider2D>().isTrigger = true;
-        box.GetComponent<BoxCollider2D>().offset = new Vector2(1.2f, 1);
-        box.GetComponent<BoxCollider2D>().size = new Vector2(1.6f, 1.6f);
-        box.GetComponent<BoxCollider2D>().enabled = false;
-        var follower = box.GetComponent<BoundingBoxFollower>();
-        follower.skeletonAnimation = skeleton;
+        var follower = AttackBox(go.transform, skeleton, new Vector2(1.2f, 1), 1.6f);
         follower.attachmentsByAnimation["attack"] = "Punch";
         follower.attachmentsByAnimation["charge"] = "Charge";
         follower.attachmentsByAnimation["headpunch"] = "PushBack";
@@ -191,6 +185,22 @@ public static class FightScene
         dialogue.messageTxt = Label("Text", dialogue.bubble.transform);
     }
 
+    /// <summary>
+    /// A fighter's attack box: a trigger that is off until an animation listed on its follower plays.
+    /// </summary>
+    static BoundingBoxFollower AttackBox(Transform fighter, SkeletonAnimation skeleton, Vector2 offset, float size)
+    {
+        var box = Obj("AttackBox", fighter, typeof(BoxCollider2D), typeof(BoundingBoxFollower));
+        var collider = box.GetComponent<BoxCollider2D>();
+        collider.isTrigger = true;
+        collider.offset = offset;
+        collider.size = new Vector2(size, size);
+        collider.enabled = false;
+        var follower = box.GetComponent<BoundingBoxFollower>();
+        follower.skeletonAnimation = skeleton;
+        return follower;
+    }
+
     static GameObject Control(string name, Transform parent)
     {
         return UI(name, parent, typeof(CanvasGroup), typeof(PlayerInputButton));
@@ -218,13 +228,7 @@ public static class FightScene
         var data = new SkeletonData();
         data.Define("attack", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
         var skeleton = Skeleton(go.transform, data);
-        var box = Obj("AttackBox", go.transform, typeof(BoxCollider2D), typeof(BoundingBoxFollower));
-        box.GetComponent<BoxCollider2D>().isTrigger = true;
-        box.GetComponent<BoxCollider2D>().offset = new Vector2(0.9f, 1);
-        box.GetComponent<BoxCollider2D>().size = new Vector2(1f, 1f);
-        box.GetComponent<BoxCollider2D>().enabled = false;
-        box.GetComponent<BoundingBoxFollower>().skeletonAnimation = skeleton;
-        box.GetComponent<BoundingBoxFollower>().attachmentsByAnimation["attack"] = "Bite";
+        AttackBox(go.transform, skeleton, new Vector2(0.9f, 1), 1f).attachmentsByAnimation["attack"] = "Bite";
 
         var mc = go.GetComponent<MeleeController>();
         mc.primaryCollider = body.GetComponent<PolygonCollider2D>();
