@@ -30,22 +30,6 @@ public class EnemyTests : GameTest
         return fight.GetComponentsInChildren<T>().Last();
     }
 
-    static BoomPoision Cloud()
-    {
-        BoomPoision boom = null;
-        Host.Build(() =>
-        {
-            var go = new GameObject("PoisonCloud", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoomPoision));
-            boom = go.GetComponent<BoomPoision>();
-            boom.spraySmoke = new GameObject("Spray");
-            boom.spraySmoke.transform.SetParent(go.transform);
-            boom.explodeObj = new GameObject("Explosion", typeof(ParticleDmg));
-            boom.explodeObj.transform.SetParent(go.transform);
-            Host.Prefab(go);
-        });
-        return boom;
-    }
-
     static void Kill(Enemy enemy)
     {
         enemy.SendMessage("Hit", new HitData(10000, Vector2.zero, Vector2.zero, Vector2.zero), SendMessageOptions.DontRequireReceiver);

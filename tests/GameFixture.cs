@@ -20,6 +20,25 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
     }
 
+    /// <summary>
+    /// A poison cloud prefab: spray, then an explosion that deals its damage.
+    /// </summary>
+    protected static BoomPoision Cloud()
+    {
+        BoomPoision boom = null;
+        Host.Build(() =>
+        {
+            var go = new GameObject("PoisonCloud", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoomPoision));
+            boom = go.GetComponent<BoomPoision>();
+            boom.spraySmoke = new GameObject("Spray");
+            boom.spraySmoke.transform.SetParent(go.transform);
+            boom.explodeObj = new GameObject("Explosion", typeof(ParticleDmg));
+            boom.explodeObj.transform.SetParent(go.transform);
+            Host.Prefab(go);
+        });
+        return boom;
+    }
+
     public void Dispose()
     {
         Host.Reset();

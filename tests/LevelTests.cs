@@ -132,17 +132,7 @@ public class LevelTests : GameTest
     public void PoisonCloudSpraysThenExplodesOnThePlayer()
     {
         StartFight();
-        BoomPoision prefab = null;
-        Host.Build(() =>
-        {
-            var go = new GameObject("Cloud", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoomPoision));
-            prefab = go.GetComponent<BoomPoision>();
-            prefab.spraySmoke = new GameObject("Spray");
-            prefab.spraySmoke.transform.SetParent(go.transform);
-            prefab.explodeObj = new GameObject("Explosion", typeof(ParticleDmg));
-            prefab.explodeObj.transform.SetParent(go.transform);
-            Host.Prefab(go);
-        });
+        var prefab = Cloud();
         player._characterStat.resistPoision.baseValue = 0;
         var boom = Object.Instantiate(prefab);
         boom.Init(1f, Vector2.zero, true);
