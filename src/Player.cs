@@ -118,10 +118,14 @@ public class Player : MonoBehaviour, MMEventListener<MMGameEvent>
     }
 
     /// <summary>
-    /// The nearest enemy ahead becomes the target.
+    /// While no target is alive, the nearest enemy ahead becomes the target.
     /// </summary>
     void FindTarget(MasterController controller)
     {
+        if (target != null && target.Hp > 0)
+        {
+            return;
+        }
         RaycastHit2D hit = controller.GetRelevantCharacterCast(targetDistance);
         if (hit.collider == null || hit.collider.attachedRigidbody == null)
         {
@@ -144,7 +148,7 @@ public class Player : MonoBehaviour, MMEventListener<MMGameEvent>
     }
 
     /// <summary>
-    /// Every enemy the player fought gives its experience once it is gone.
+    /// Every enemy the player fought gives its experience once it is gone, if its HP reached 0.
     /// </summary>
     void CountKilledEnemies()
     {
@@ -152,7 +156,10 @@ public class Player : MonoBehaviour, MMEventListener<MMGameEvent>
         {
             if (foughtEnemies[i] == null)
             {
-                _levelStat.AddExp(foughtEnemies[i].Xp);
+                if (foughtEnemies[i].Hp <= 0)
+                {
+                    _levelStat.AddExp(foughtEnemies[i].Xp);
+                }
                 foughtEnemies.RemoveAt(i);
             }
         }

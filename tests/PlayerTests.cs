@@ -147,15 +147,16 @@ public class PlayerTests : GameTest
         Host.RunFrames(2);
         Assert.Equal(enemies[0], player.target);
 
-        player.transform.position = new Vector3(2, 0, 0);
-        enemies[2].GetComponent<TapGesture>().Tap();
-        Assert.Equal(enemies[2], player.target);
-        Assert.True(enemies[2].IsMainTarget());
-        Assert.False(enemies[0].IsMainTarget());
+        player.transform.position = enemies[1].transform.position - new Vector3(2, 0, 0);
+        enemies[0].GetComponent<TapGesture>().Tap();
+        Host.RunFrames(2);
+        Assert.Equal(enemies[0], player.target);
+        Assert.True(enemies[0].IsMainTarget());
+        Assert.False(enemies[1].IsMainTarget());
 
-        Object.Destroy(enemies[2].gameObject);
-        Host.RunFrames(1);
-        Assert.True(player.target == null);
+        Object.Destroy(enemies[0].gameObject);
+        Host.RunFrames(2);
+        Assert.Equal(enemies[1], player.target);
     }
 
     [Fact]
@@ -231,6 +232,13 @@ public class PlayerTests : GameTest
         Assert.True(enemy == null);
         Assert.True(player.GetRage() >= 15);
         Assert.True(player._combo.best >= 2);
+        Assert.Equal(enemy.Xp, player._levelStat.GetExpGain());
+
+        Host.RunFrames(2);
+        Assert.True(player.target != null);
+        var end = Object.FindObjectsOfType<EndPoint>().Single();
+        player.transform.position = end.transform.position;
+        Host.RunFrames(2);
         Assert.Equal(enemy.Xp, player._levelStat.GetExpGain());
 
         for (int i = 0; i < 40; i++) player.IncreaseRage();
