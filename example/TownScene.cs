@@ -57,6 +57,8 @@ public static class TownScene
         gui.healingPoolLvTxt = Label("HealingPoolLv", canvas);
         gui.embrakLvTxt = Label("EmbrakLv", canvas);
 
+        // before the TownManager: a level-up on "Load" adds its technic points to the loaded ones
+        var manager = Obj("InventoriesManager", null, typeof(InventoriesManager)).GetComponent<InventoriesManager>();
         var townManager = Obj("TownManager", canvas, typeof(TownManager)).GetComponent<TownManager>();
         townManager.XpSlider = UI("VillageXp", canvas, typeof(Slider)).GetComponent<Slider>();
         townManager.txtLv = Label("VillageLv", canvas);
@@ -68,7 +70,9 @@ public static class TownScene
             .Select(n => { var p = Panel(n, canvas); p.alpha = 0; return p; }).ToArray();
         var merchantDisplay = Display<InventoryMerchantDisplay>("MerchantDisplay", panels[0].transform, "MerchantInventory");
         var cost = UI("Cost", null);
-        UI("Icon", cost.transform, typeof(Image));
+        merchantDisplay.icon_coin = new Sprite { name = "coin" };
+        merchantDisplay.icon_gem = new Sprite { name = "gem" };
+        UI("Icon", cost.transform, typeof(Image)).GetComponent<Image>().sprite = merchantDisplay.icon_coin;
         Label("Price", cost.transform);
         merchantDisplay.costPref = Prefab(cost);
         var townDisplay = Display<InventoryDisplay>("TownDisplay", panels[1].transform, "TownInventory", 3);
@@ -92,7 +96,6 @@ public static class TownScene
         pool.levelTxt = Label("Level", pool.transform);
         pool.capacityTxt = Label("Capacity", pool.transform);
 
-        var manager = Obj("InventoriesManager", null, typeof(InventoriesManager)).GetComponent<InventoriesManager>();
         manager.EmbrakInventory = embrak;
         manager.MerchantInventory = merchant;
         manager.TownInventory = town;
@@ -124,6 +127,9 @@ public static class TownScene
         EmbrakInput = InputFor("EmbrakInput", canvas, embrakDisplay, upgrade);
         BagInput = InputFor("BagInput", canvas, bagDisplay, upgrade);
         CharacterInput = InputFor("CharacterInput", canvas, townDisplay, upgrade);
+        var weaponInput = InputFor("WeaponInput", canvas, weaponDisplay, upgrade);
+        InputFor("MaskInput", canvas, maskDisplay, upgrade);
+        InputFor("CloakInput", canvas, cloakDisplay, upgrade);
         var merchantDetail = Details("MerchantDetails", panels[0].transform);
         merchantDetail.buyBtn.onClick.AddListener(() => MerchantInput.Buy(town));
         var embrakDetail = Details("EmbrakDetails", panels[3].transform);
@@ -131,7 +137,7 @@ public static class TownScene
 
         UI("AdsButton", canvas, typeof(CanvasGroup), typeof(AdsButton));
         MakeLanguagePicker(canvas);
-        MakeTutorial(canvas, weapon, merchantDisplay, merchantDetail, embrakDisplay, embrakDetail, weaponDisplay, upgradeDisplay, materialDisplay);
+        MakeTutorial(canvas, weapon, merchantDisplay, merchantDetail, embrakDisplay, embrakDetail, weaponInput, upgradeDisplay, materialDisplay);
     }
 
     static Inventory Bag(string name, int size)
@@ -235,7 +241,7 @@ public static class TownScene
     }
 
     static void MakeTutorial(Transform canvas, Inventory weapon, InventoryDisplay merchantDisplay, InventoryDetails merchantDetail,
-        InventoryDisplay embrakDisplay, InventoryDetails embrakDetail, InventoryDisplay weaponDisplay, InventoryDisplay upgradeDisplay, InventoryDisplay materialDisplay)
+        InventoryDisplay embrakDisplay, InventoryDetails embrakDetail, InventoryInputManager weaponInput, InventoryDisplay upgradeDisplay, InventoryDisplay materialDisplay)
     {
         var tutorial = Obj("TownTutorial", canvas, typeof(TownTutorial)).GetComponent<TownTutorial>();
         var map = UI("TownMap", canvas).transform;
@@ -254,10 +260,11 @@ public static class TownScene
         tutorial.chapter1 = Btn("Chapter1", canvas);
         tutorial.unActiveColor = new Color(0.4f, 0.4f, 0.4f);
         tutorial.unEquipWeaponBtn = Btn("UnEquipWeapon", canvas);
+        tutorial.unEquipWeaponBtn.onClick.AddPersistentListener(weaponInput.UnEquip);
         tutorial.closeBtn = Btn("Close", canvas);
         tutorial.upgradeSlotEquiped = upgradeDisplay.GetComponent<DropMe>();
         tutorial.matSlotEquiped = materialDisplay.GetComponent<DropMe>();
-        tutorial.weaponEquiped = weaponDisplay.GetComponent<DropMe>();
+        tutorial.weaponEquiped = weaponInput.TargetInventoryDisplay.GetComponent<DropMe>();
         tutorial.merchantInventoryDisplay = merchantDisplay;
         tutorial.merchantInventoryDetail = merchantDetail;
         tutorial.embrakInventoryDisplay = embrakDisplay;

@@ -111,7 +111,9 @@ public class BagTests : GameTest
         Assert.Equal(110, stats.maxHealth.GetValue());
 
         stats.HealFull();
-        Slot(DisplayOf("MaskInventory"), 0).UnEquip();
+        Slot(DisplayOf("MaskInventory"), 0).Select();
+        Host.RunFrames(1);
+        Object.FindObjectsOfType<InventoryInputManager>().Single(i => i.TargetInventoryDisplay == DisplayOf("MaskInventory")).UnEquip();
         Assert.True(InventoryItem.IsNull(mask.Content[0]));
         Assert.Equal(0, stats.armor.GetValue());
         Assert.Equal(100, stats.currentHealth);
@@ -184,6 +186,9 @@ public class BagTests : GameTest
         Assert.Equal("6,400", price.text);
         var gemIcon = merchantDisplay.SlotContainer[1].transform.GetChild(1).GetChild(0).GetComponent<Image>();
         Assert.Same(merchantDisplay.icon_gem, gemIcon.sprite);
+        var coinIcon = merchantDisplay.SlotContainer[0].transform.GetChild(1).GetChild(0).GetComponent<Image>();
+        Assert.Same(merchantDisplay.icon_coin, coinIcon.sprite);
+        Assert.NotSame(gemIcon.sprite, coinIcon.sprite);
 
         InventoryDisplaySpecificType specific = null;
         Host.Build(() =>

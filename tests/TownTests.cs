@@ -200,12 +200,13 @@ public class TownTests : GameTest
 
         Host.Reset();
         Scenes.Register();
+        ES2.Save(4, "non_del.txt?tag=Player_Cur_Technic");
         Town(3, 72);
         Assert.Equal(4, TownManager.instance.GetCurLv());
         Assert.Equal(0, TownManager.instance.GetCurXp());
         Assert.Equal(120, TownManager.instance.XpSlider.maxValue);
         Assert.True(TownManager.instance.levelupObj.activeSelf);
-        Assert.Equal("1", InventoriesManager.GetPlayerTechnic());
+        Assert.Equal("5", InventoriesManager.GetPlayerTechnic());
         Assert.Contains("Analytics: level_achieved 4", Debug.Lines);
         Host.RunSeconds(4f);
         Assert.False(TownManager.instance.levelupObj.activeSelf);

@@ -151,6 +151,9 @@ public class TutorialTests : GameTest
         Town(2, 0);
         tutorial = Object.FindObjectsOfType<TownTutorial>().Single();
         var manager = InventoriesManager.instance;
+        var town = Object.FindObjectsOfType<InventoryDisplay>().First(d => d.TargetInventoryName == "TownInventory");
+        var weapon = tutorial.weaponEquiped.GetComponent<InventoryDisplay>();
+        town.SlotContainer[0].GetComponent<InventorySlot>().DropOn(weapon);
         Find("MerchantHouse/Button").onClick.Invoke();
         Assert.Equal("200", InventoriesManager.GetPlayerCoins());
         Assert.Equal("Sword_common", manager.MerchantInventory.Content[0].ItemID);
@@ -165,12 +168,14 @@ public class TutorialTests : GameTest
         Assert.False(tutorial.circle.gameObject.activeSelf);
         Find("Character/Button").onClick.Invoke();
         Assert.Same(tutorial.unEquipWeaponBtn.transform, tutorial.circle.parent);
+        weapon.SlotContainer[0].GetComponent<InventorySlot>().Select();
+        Host.RunFrames(1);
         tutorial.unEquipWeaponBtn.onClick.Invoke();
+        Assert.Equal(0, tutorial.weaponInventory.NumberOfFilledSlots);
         tutorial.closeBtn.onClick.Invoke();
         Assert.True(Find("BlacksmithHouse/Button").gameObject.activeSelf);
         Find("BlacksmithHouse/Button").onClick.Invoke();
         Assert.Equal("drag1", tutorial.cursor.GetComponent<Animator>().Triggers.Last());
-        var town = Object.FindObjectsOfType<InventoryDisplay>().First(d => d.TargetInventoryName == "TownInventory");
         town.SlotContainer[0].GetComponent<InventorySlot>().DropOn(tutorial.upgradeSlotEquiped.GetComponent<InventoryDisplay>());
         Assert.Equal("drag2", tutorial.cursor.GetComponent<Animator>().Triggers.Last());
         town.SlotContainer[1].GetComponent<InventorySlot>().DropOn(tutorial.matSlotEquiped.GetComponent<InventoryDisplay>());

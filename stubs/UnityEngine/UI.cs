@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's UI, events, event system and scene loading (not the real engine): UnityEvent
-// really calls its listeners; Button, Text, Image, Slider and the layout groups are plain data; a
+// really calls its listeners, the scene's bindings first; Button, Text, Image, Slider and the layout groups are plain data; a
 // host presses a button by invoking its onClick and selects a slot with Selectable.Select.
 using System;
 using System.Collections.Generic;
@@ -12,14 +12,20 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         List<UnityAction> listeners = new List<UnityAction>();
+        List<UnityAction> persistentListeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        /// <summary>Removes the listeners code added; those a scene binds stay.</summary>
         public void RemoveAllListeners() { listeners.Clear(); }
         public int ListenerCount { get { return listeners.Count; } }
 
+        /// <summary>Host-facing: a binding that a scene file holds; called before those code adds.</summary>
+        public void AddPersistentListener(UnityAction call) { persistentListeners.Add(call); }
+
         public void Invoke()
         {
+            foreach (var l in persistentListeners.ToArray()) l();
             foreach (var l in listeners.ToArray()) l();
         }
     }
