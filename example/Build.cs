@@ -10,7 +10,7 @@ using Spine.Unity;
 /// </summary>
 public static class Build
 {
-    public const int GroundLayer = 8, PlayerLayer = 10, EnemyLayer = 11;
+    public const int GroundLayer = 8, PlayerLayer = 10, EnemyLayer = 11, AttackBoxLayer = 16;
 
     public static GameObject Obj(string name, Transform parent, params Type[] components)
     {

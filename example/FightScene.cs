@@ -16,6 +16,7 @@ public static class FightScene
     public static void Make()
     {
         Items.Make();
+        Physics2D.IgnoreLayerCollision(AttackBoxLayer, AttackBoxLayer);
         Obj("EventSystem", null, typeof(EventSystem));
         Obj("Lang", null, typeof(Lang));
         var canvas = UI("Canvas", null).transform;
@@ -58,7 +59,7 @@ public static class FightScene
         fight.player = player;
         fight.mapManager = map;
         fight.endPoint = end.transform;
-        fight.enemyPrefabs = new Enemy[] { EnemyPrefab<EnemyDummy>("Dummy") };
+        fight.enemyPrefabs = EnemyPrefabs();
         var hpCanvas = Obj("EnemyHpCanvas", null);
         var bar = UI("EnemyHealthBar", hpCanvas.transform, typeof(Slider));
         bar.SetActive(false);
@@ -121,6 +122,8 @@ public static class FightScene
             typeof(PlayerDialogue), typeof(MasterController), typeof(Player), typeof(FlickGesture), typeof(PressGesture),
             typeof(ReleaseGesture), typeof(FlickSkillHandler));
         go.tag = "Player";
+        // the controller computes the player's jump and fall itself
+        go.GetComponent<Rigidbody2D>().gravityScale = 0;
         var body = Obj("Body", go.transform, typeof(PolygonCollider2D));
         body.tag = "Player";
         body.layer = PlayerLayer;
@@ -191,6 +194,7 @@ public static class FightScene
     static BoundingBoxFollower AttackBox(Transform fighter, SkeletonAnimation skeleton, Vector2 offset, float size)
     {
         var box = Obj("AttackBox", fighter, typeof(BoxCollider2D), typeof(BoundingBoxFollower));
+        box.layer = AttackBoxLayer;
         var collider = box.GetComponent<BoxCollider2D>();
         collider.isTrigger = true;
         collider.offset = offset;
@@ -217,9 +221,68 @@ public static class FightScene
     static Transform Piece(string name) { return Prefab(Obj(name, null).transform); }
 
     /// <summary>
+    /// Every enemy kind a tunnel may hold, with the poison cloud and the small dummy that some of
+    /// them leave behind.
+    /// </summary>
+    static Enemy[] EnemyPrefabs()
+    {
+        var cloud = new GameObject("PoisonCloud", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoomPoision));
+        cloud.GetComponent<Rigidbody2D>().gravityScale = 0;
+        var boom = cloud.GetComponent<BoomPoision>();
+        boom.spraySmoke = Obj("Spray", cloud.transform);
+        boom.explodeObj = Obj("Explosion", cloud.transform, typeof(ParticleDmg));
+        Prefab(cloud);
+        var child = EnemyPrefab<EnemyDummy>("SmallDummy");
+
+        var dummy = EnemyPrefab<EnemyDummy>("Dummy");
+        dummy.childPref = child;
+        dummy.numChild = 3;
+        dummy.allowRun = true;
+        dummy.boostSpeedDuration = 1.5f;
+
+        var spider = EnemyPrefab<EnemySpider>("Spider");
+        spider.attackFarAnim = "far";
+        spider.attachNearAnim = "near";
+        spider.boomPrefab = boom;
+        spider.StopDistance = 4;
+        spider.WalkDistance = 6;
+        spider.nearpDistance = 2;
+        var skeleton = spider.GetComponent<MeleeController>().skeletonAnimation;
+        skeleton.skeletonData.Define("far", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
+        skeleton.skeletonData.Define("near", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
+        var bite = spider.GetComponentInChildren<BoundingBoxFollower>();
+        bite.attachmentsByAnimation["far"] = "Bite";
+        bite.attachmentsByAnimation["near"] = "Bite";
+
+        var egg = EnemyPrefab<EnemyEgg>("Egg");
+        egg.SpawnEnemy = child;
+        egg.boomPrefab = boom;
+        egg.GetComponent<MeleeController>().skeletonAnimation.skeletonData.Define("idle", 1f, Ev("Repeat", 0.5f));
+
+        var tree = EnemyPrefab<EnemyTree>("Tree");
+        tree.isSleep = true;
+        tree.hiddenMask = "Hidden";
+        tree.appearMask = "Enemy";
+
+        var trap = EnemyPrefab<EnemyTrap>("Trap");
+        trap.StopDistance = 2;
+
+        var treasure = EnemyPrefab<EnemyTreasure>("Treasure");
+        treasure.isMonster = true;
+        treasure.boomPrefab = boom;
+        treasure.SpawnEnemy = child;
+
+        var obstacle = EnemyPrefab<EnemyObstacle>("Obstacle");
+        obstacle.boomPrefab = boom;
+        obstacle.SpawnEnemy = child;
+        obstacle.numChild = 3;
+        return new Enemy[] { dummy, spider, egg, tree, trap, treasure, obstacle };
+    }
+
+    /// <summary>
     /// An enemy: body on the enemy layer, skeleton, bite box, HP anchor and tap gesture.
     /// </summary>
-    public static T EnemyPrefab<T>(string name) where T : MeleeEnemy
+    static T EnemyPrefab<T>(string name) where T : MeleeEnemy
     {
         var go = Obj(name, null, typeof(Rigidbody2D), typeof(EnemyHealth), typeof(MeleeController), typeof(T), typeof(TapGesture));
         var body = Obj("Body", go.transform, typeof(PolygonCollider2D));

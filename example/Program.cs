@@ -33,7 +33,8 @@ public static class Program
         var right = player.RightBtn.GetComponent<PlayerInputButton>();
         var flick = player.GetComponent<TouchScript.Gestures.FlickGesture>();
         Host.RunSeconds(0.5f);
-        Console.WriteLine("Fight: tunnel built, " + Enemies().Length + " enemies; player at " + player.transform.position + ", HP " + player.Hp);
+        Console.WriteLine("Fight: tunnel built, " + Enemies().Length + " enemies (" + string.Join(", ", Enemies().OrderBy(e => e.transform.position.x)
+            .Select(e => e.name.Replace("(Clone)", "") + " at " + e.transform.position.x)) + "); player at " + player.transform.position + ", HP " + player.Hp);
 
         right.Down();
         Host.RunSeconds(0.15f);
@@ -44,9 +45,11 @@ public static class Program
         {
             Host.RunFrames(1);
         }
-        right.Up();
+        Console.WriteLine("Target ahead: " + (player.target != null ? player.target.name + " HP " + player.target.Hp : "none"));
+        var dummy = Enemies().Where(e => e is EnemyDummy).OrderBy(e => e.transform.position.x).FirstOrDefault();
+        if (dummy != null) dummy.GetComponent<TouchScript.Gestures.TapGesture>().Tap();
         var first = player.target;
-        Console.WriteLine("Target ahead: " + (first != null ? first.name + " HP " + first.Hp : "none"));
+        Console.WriteLine("Tapped the first dummy: target " + (first != null ? first.name + " at " + first.transform.position.x + " HP " + first.Hp : "none"));
         for (int i = 0; i < 600 && first != null; i++)
         {
             float gap = first.transform.position.x - player.transform.position.x;
@@ -59,7 +62,7 @@ public static class Program
         }
         right.Up();
         Host.RunSeconds(1.5f);
-        Console.WriteLine("First enemy " + (first == null ? "defeated" : "still standing with HP " + first.Hp));
+        Console.WriteLine("Tapped dummy " + (first == null ? "defeated" : "still standing with HP " + first.Hp));
         Console.WriteLine("Food counter: " + MissionManager.instance.txtFp.text + ", rage " + player.GetRage() + ", player HP " + player.Hp + ", state " + controller.state);
         Console.WriteLine("Enemies left: " + Enemies().Length + ", time " + Time.time.ToString("F2") + " s");
     }

@@ -22,14 +22,6 @@ public class EnemyTests : GameTest
         foreach (var e in Object.FindObjectsOfType<Enemy>()) Object.DestroyImmediate(e.gameObject);
     }
 
-    T Spawn<T>(float x, System.Action<T> setup = null) where T : MeleeEnemy
-    {
-        T prefab = null;
-        Host.Build(() => { prefab = FightScene.EnemyPrefab<T>(typeof(T).Name); if (setup != null) setup(prefab); });
-        fight.SpawnEnemy(prefab, new Vector3(x, 0, 0), Quaternion.identity);
-        return fight.GetComponentsInChildren<T>().Last();
-    }
-
     static void Kill(Enemy enemy)
     {
         enemy.SendMessage("Hit", new HitData(10000, Vector2.zero, Vector2.zero, Vector2.zero), SendMessageOptions.DontRequireReceiver);
@@ -66,6 +58,16 @@ public class EnemyTests : GameTest
         Host.RunFrames(1);
         Punch("Push");
         Assert.Equal(20, main.Hp);
+
+        Host.RunSeconds(2f);
+        player.transform.position = new Vector3(4, 0, 0);
+        main.transform.position = new Vector3(5.2f, 0, 0);
+        Host.RunFrames(1);
+        Punch("Charge");
+        Assert.Equal(MeleeController.ActionState.KNOCKDOWN, main.GetComponent<MeleeController>().state);
+        Assert.True(main.transform.position.y > 0.2f);
+        Host.RunSeconds(2f);
+        Assert.Equal(0f, main.transform.position.y, 1);
     }
 
     [Fact]
@@ -102,26 +104,19 @@ public class EnemyTests : GameTest
     [Fact]
     public void DummySplitsIntoChildrenOnSomeDeaths()
     {
-        EnemyDummy child = null;
-        Host.Build(() => child = FightScene.EnemyPrefab<EnemyDummy>("Child"));
-        var dummies = Enumerable.Range(0, 16).Select(i => Spawn<EnemyDummy>(30 + i * 3, d => { d.childPref = child; d.numChild = 2; })).ToList();
+        var dummies = Enumerable.Range(0, 16).Select(i => Spawn<EnemyDummy>(30 + i * 3)).ToList();
         Host.RunFrames(2);
         foreach (var d in dummies) Kill(d);
         Host.RunFrames(1);
         int children = fight.GetComponentsInChildren<EnemyDummy>().Length;
-        Assert.InRange(children, 1, 16);
+        Assert.InRange(children, 1, 16 * Prefab<EnemyDummy>().numChild);
         Assert.All(fight.GetComponentsInChildren<EnemyDummy>(), c => Assert.Equal(30, c.Hp));
     }
 
     [Fact]
     public void SpiderPicksNearOrFarAttackAndSometimesLeavesACloud()
     {
-        var cloud = Cloud();
-        var spider = Spawn<EnemySpider>(10, s =>
-        {
-            s.attackFarAnim = "far"; s.attachNearAnim = "near"; s.boomPrefab = cloud;
-            s.StopDistance = 4; s.WalkDistance = 6; s.nearpDistance = 2;
-        });
+        var spider = Spawn<EnemySpider>(10);
         var controller = spider.GetComponent<MeleeController>();
         controller.skeletonAnimation.Skeleton.FlipX = true;
         player.transform.position = new Vector3(7, 0, 0);
@@ -132,7 +127,7 @@ public class EnemyTests : GameTest
         Host.RunSeconds(1.1f);
         Assert.Equal("near", controller.attackAnim);
 
-        var spiders = Enumerable.Range(0, 12).Select(i => Spawn<EnemySpider>(40 + i * 3, s => s.boomPrefab = cloud)).ToList();
+        var spiders = Enumerable.Range(0, 12).Select(i => Spawn<EnemySpider>(40 + i * 3)).ToList();
         Host.RunFrames(2);
         foreach (var s in spiders) Kill(s);
         Assert.InRange(Object.FindObjectsOfType<BoomPoision>().Length, 1, 11);
@@ -141,24 +136,22 @@ public class EnemyTests : GameTest
     [Fact]
     public void EggHatchesWhenItsAnimationEndsAndABrokenEggLeavesACloud()
     {
-        EnemyDummy hatchling = null;
-        Host.Build(() => hatchling = FightScene.EnemyPrefab<EnemyDummy>("Hatchling"));
-        var cloud = Cloud();
-        var egg = Spawn<EnemyEgg>(12, e =>
-        {
-            e.boomPrefab = cloud;
-            var sk = e.GetComponent<MeleeController>().skeletonAnimation;
-            sk.skeletonData.Define("idle", 1f, FightSceneEvents.Repeat(0.5f));
-        });
-        egg.SetupEggEnemy(hatchling, 2f, 0.5f);
-        Host.RunSeconds(1.5f);
-        Assert.True(egg != null);
-        Assert.Empty(fight.GetComponentsInChildren<EnemyDummy>());
+        var quick = Spawn<EnemyEgg>(12);
+        var slow = Spawn<EnemyEgg>(16);
+        quick.SetupEggEnemy(quick.SpawnEnemy, 1f);
+        slow.SetupEggEnemy(slow.SpawnEnemy, 6f);
         Host.RunSeconds(3f);
-        Assert.True(egg == null);
+        Assert.True(quick != null);
+        Assert.Empty(fight.GetComponentsInChildren<EnemyDummy>());
+        Host.RunSeconds(0.4f);
+        Assert.True(quick == null);
         Assert.Single(fight.GetComponentsInChildren<EnemyDummy>());
+        Host.RunSeconds(3.9f);
+        Assert.True(slow != null);
+        Host.RunSeconds(0.4f);
+        Assert.True(slow == null);
 
-        var broken = Spawn<EnemyEgg>(20, e => e.boomPrefab = cloud);
+        var broken = Spawn<EnemyEgg>(20);
         Host.RunFrames(2);
         Kill(broken);
         var boom = Object.FindObjectsOfType<BoomPoision>().Single();
@@ -169,7 +162,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void SleepingTreeHidesUntilHitAndPushesThePlayerBack()
     {
-        var trees = Enumerable.Range(0, 10).Select(i => Spawn<EnemyTree>(20 + i * 4, t => { t.isSleep = true; t.hiddenMask = "Hidden"; t.appearMask = "Enemy"; })).ToList();
+        var trees = Enumerable.Range(0, 10).Select(i => Spawn<EnemyTree>(20 + i * 4)).ToList();
         Host.RunFrames(2);
         var sleeping = trees.Where(t => t.GetComponent<MeleeController>().primaryCollider.gameObject.layer == LayerMask.NameToLayer("Hidden")).ToList();
         Assert.InRange(sleeping.Count, 1, 9);
@@ -184,7 +177,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TrapAttacksCloseIgnoresDamageAndDisarmKillsIt()
     {
-        var trap = Spawn<EnemyTrap>(6, t => t.StopDistance = 2);
+        var trap = Spawn<EnemyTrap>(6);
         var controller = trap.GetComponent<MeleeController>();
         controller.skeletonAnimation.Skeleton.FlipX = true;
         player.transform.position = new Vector3(20, 0, 0);
@@ -203,7 +196,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TreasureTurnsMonsterHalfTheTimeAndOpensByKey()
     {
-        var chests = Enumerable.Range(0, 16).Select(i => Spawn<EnemyTreasure>(20 + i * 4, t => t.isMonster = true)).ToList();
+        var chests = Enumerable.Range(0, 16).Select(i => Spawn<EnemyTreasure>(20 + i * 4)).ToList();
         Host.RunFrames(2);
         foreach (var c in chests) c.SetUpEnemy(10, 1, 12);
         foreach (var c in chests) c.SendMessage("Hit", new HitData(1, Vector2.zero, Vector2.zero, Vector2.zero), SendMessageOptions.DontRequireReceiver);
@@ -221,10 +214,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void ObstaclePushesBackAndLeavesCloudAndEnemiesUnlessDestroyedByTool()
     {
-        EnemyDummy child = null;
-        Host.Build(() => child = FightScene.EnemyPrefab<EnemyDummy>("Child"));
-        var cloud = Cloud();
-        var obstacle = Spawn<EnemyObstacle>(10, o => { o.boomPrefab = cloud; o.SpawnEnemy = child; o.numChild = 3; });
+        var obstacle = Spawn<EnemyObstacle>(10);
         Host.RunFrames(2);
         obstacle.SendMessage("Hit", new HitData(1, new Vector2(9, 0), new Vector2(10, 0), new Vector2(4, 0)), SendMessageOptions.DontRequireReceiver);
         Assert.Equal(-2.8f, player.GetComponent<Rigidbody2D>().velocity.x, 2);
@@ -232,7 +222,7 @@ public class EnemyTests : GameTest
         Assert.Single(Object.FindObjectsOfType<BoomPoision>());
         Assert.InRange(fight.GetComponentsInChildren<EnemyDummy>().Length, 1, 3);
 
-        var other = Spawn<EnemyObstacle>(30, o => { o.boomPrefab = cloud; o.SpawnEnemy = child; });
+        var other = Spawn<EnemyObstacle>(30);
         int before = fight.GetComponentsInChildren<EnemyDummy>().Length;
         other.DestroyByTool();
         Assert.Single(Object.FindObjectsOfType<BoomPoision>());
@@ -242,8 +232,15 @@ public class EnemyTests : GameTest
     [Fact]
     public void EnemyBiteReachesThePlayerAsItsHitData()
     {
-        var spider = Spawn<EnemySpider>(6, s => { s.attackFarAnim = "attack"; s.attachNearAnim = "attack"; s.StopDistance = 2.5f; });
+        var spider = Spawn<EnemySpider>(6);
         spider.GetComponent<MeleeController>().skeletonAnimation.Skeleton.FlipX = true;
+        player.transform.position = new Vector3(3, 0, 0);
+        Host.RunFrames(10);
+        Assert.Equal(MeleeController.ActionState.ATTACK, spider.GetComponent<MeleeController>().state);
+        Punch("Punch");
+        Assert.Equal(100, player.Hp);
+        Assert.Equal(30, spider.Hp);
+
         player.transform.position = new Vector3(4.6f, 0, 0);
         Host.RunFrames(10);
         Assert.Equal(100 - spider.Damage, player.Hp);
@@ -261,9 +258,4 @@ public class EnemyTests : GameTest
         Assert.Equal(7, enemy.Xp);
         Assert.Equal(3, enemy.Fp);
     }
-}
-
-static class FightSceneEvents
-{
-    public static Spine.Event Repeat(float time) { return Build.Ev("Repeat", time); }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -21,22 +22,18 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// A poison cloud prefab: spray, then an explosion that deals its damage.
+    /// The fight scene's prefab of an enemy kind.
     /// </summary>
-    protected static BoomPoision Cloud()
+    protected static T Prefab<T>() where T : MeleeEnemy
     {
-        BoomPoision boom = null;
-        Host.Build(() =>
-        {
-            var go = new GameObject("PoisonCloud", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoomPoision));
-            boom = go.GetComponent<BoomPoision>();
-            boom.spraySmoke = new GameObject("Spray");
-            boom.spraySmoke.transform.SetParent(go.transform);
-            boom.explodeObj = new GameObject("Explosion", typeof(ParticleDmg));
-            boom.explodeObj.transform.SetParent(go.transform);
-            Host.Prefab(go);
-        });
-        return boom;
+        return MoreMountains.Tools.Singleton<FightManager>.Instance.enemyPrefabs.OfType<T>().Single();
+    }
+
+    protected static T Spawn<T>(float x) where T : MeleeEnemy
+    {
+        var fight = MoreMountains.Tools.Singleton<FightManager>.Instance;
+        fight.SpawnEnemy(Prefab<T>(), new Vector3(x, 0, 0), Quaternion.identity);
+        return fight.GetComponentsInChildren<T>().Last();
     }
 
     public void Dispose()

@@ -132,7 +132,7 @@ public class LevelTests : GameTest
     public void PoisonCloudSpraysThenExplodesOnThePlayer()
     {
         StartFight();
-        var prefab = Cloud();
+        var prefab = fight.enemyPrefabs.OfType<EnemySpider>().Single().boomPrefab;
         player._characterStat.resistPoision.baseValue = 0;
         var boom = Object.Instantiate(prefab);
         boom.Init(1f, Vector2.zero, true);
@@ -182,7 +182,7 @@ public class LevelTests : GameTest
         var chest = new GameObject("BossChest", typeof(Rigidbody2D), typeof(BossChest)).GetComponent<BossChest>();
         var place = new GameObject("ChestPlace").transform;
         place.position = new Vector3(10, 0, 0);
-        chest.Setup(place, new Vector2(1, 0));
+        chest.Setup(place, new Vector2(1, 19.62f));
         Host.RunSeconds(3.9f);
         Assert.Equal(3.9f, chest.transform.position.x, 1);
         Assert.False(Singleton<LootManager>.Instance.bossChest.activeSelf);

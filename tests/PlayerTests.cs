@@ -21,8 +21,6 @@ public class PlayerTests : GameTest
 
     PlayerInputButton Control(GameObject control) { return control.GetComponent<PlayerInputButton>(); }
 
-    Enemy FirstEnemy() { return Object.FindObjectsOfType<Enemy>().OrderBy(e => e.transform.position.x).First(); }
-
     [Fact]
     public void HoldingADirectionWalksThenRunsAndLettingGoIdles()
     {
@@ -108,7 +106,7 @@ public class PlayerTests : GameTest
         Host.RunSeconds(1.5f);
         Assert.Equal(State.IDLE, controller.state);
 
-        var enemyBody = FirstEnemy().GetComponent<MeleeController>().primaryCollider;
+        var enemyBody = Spawn<EnemyDummy>(10).GetComponent<MeleeController>().primaryCollider;
         Control(player.ForwadStepBtn).Down();
         Host.RunFrames(3);
         Assert.Equal(State.FORWARDSTEP, controller.state);
@@ -219,8 +217,8 @@ public class PlayerTests : GameTest
     [Fact]
     public void LandedHitsRaiseRageCountCombosAndKillsGiveExperience()
     {
-        var enemy = FirstEnemy();
-        player.transform.position = enemy.transform.position - new Vector3(1.5f, 0, 0);
+        var enemy = Spawn<EnemyDummy>(8);
+        player.transform.position = new Vector3(6.5f, 0, 0);
         Host.RunFrames(2);
         for (int i = 0; i < 30 && enemy != null; i++)
         {

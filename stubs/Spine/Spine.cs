@@ -1,5 +1,6 @@
 // Stand-in for the Spine runtime (not the real runtime): no skeleton is drawn. Animation tracks
-// advance with time, fire Start, timed events and Complete at the end of each pass. The skeleton
+// advance with time, fire Start, timed events and Complete at the end of each pass (an event handler
+// that moves the track time keeps it). The skeleton
 // data is art and missing: every animation named lasts 1 s and has no events, unless the host
 // defines its duration and events with SkeletonData.Define.
 using System;
@@ -199,8 +200,9 @@ namespace Spine
                     var t = passStart + e.Time;
                     var firstTick = from == 0f && t == 0f;
                     if ((t > from || firstTick) && t <= to) {
+                        var before = entry.TrackTime;
                         if (Event != null) Event(entry, e);
-                        if (GetCurrent(index) != entry) return;
+                        if (GetCurrent(index) != entry || entry.TrackTime != before) return;
                         if (entry.TimeScale == 0f) {
                             entry.TrackTime = t;
                             return;

@@ -269,7 +269,7 @@ namespace UnityEngine
         /// <summary>The project's layer names (Unity keeps them in the project settings).</summary>
         public static readonly string[] Names = {
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
-            "Ground", "Character", "Player", "Enemy", "Hidden", "Trigger", "Effect", "Item"
+            "Ground", "Character", "Player", "Enemy", "Hidden", "Trigger", "Effect", "Item", "AttackBox"
         };
 
         public int value;
