@@ -1,8 +1,8 @@
 // Stand-in for the Spine runtime (not the real runtime): no skeleton is drawn. Animation tracks
 // advance with time, fire Start, timed events and Complete at the end of each pass (an event handler
-// that moves the track time keeps it). The skeleton
-// data is art and missing: every animation named lasts 1 s and has no events, unless the host
-// defines its duration and events with SkeletonData.Define.
+// that moves the track time keeps it). The skeleton data is art and missing: every animation named
+// lasts 1 s and has no events, unless the host defines its duration and events with
+// SkeletonData.Define.
 using System;
 using System.Collections.Generic;
 using System.Linq;
