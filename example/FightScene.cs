@@ -247,12 +247,9 @@ public static class FightScene
         spider.StopDistance = 4;
         spider.WalkDistance = 6;
         spider.nearpDistance = 2;
-        var skeleton = spider.GetComponent<MeleeController>().skeletonAnimation;
-        skeleton.skeletonData.Define("far", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
-        skeleton.skeletonData.Define("near", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
         var bite = spider.GetComponentInChildren<BoundingBoxFollower>();
-        bite.attachmentsByAnimation["far"] = "Bite";
-        bite.attachmentsByAnimation["near"] = "Bite";
+        BiteAnimation(bite, "far");
+        BiteAnimation(bite, "near");
 
         var egg = EnemyPrefab<EnemyEgg>("Egg");
         egg.SpawnEnemy = child;
@@ -288,10 +285,8 @@ public static class FightScene
         var body = Obj("Body", go.transform, typeof(PolygonCollider2D));
         body.layer = EnemyLayer;
         body.GetComponent<PolygonCollider2D>().points = Box(1, 2);
-        var data = new SkeletonData();
-        data.Define("attack", 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
-        var skeleton = Skeleton(go.transform, data);
-        AttackBox(go.transform, skeleton, new Vector2(0.9f, 1), 1f).attachmentsByAnimation["attack"] = "Bite";
+        var skeleton = Skeleton(go.transform, new SkeletonData());
+        BiteAnimation(AttackBox(go.transform, skeleton, new Vector2(0.9f, 1), 1f), "attack");
 
         var mc = go.GetComponent<MeleeController>();
         mc.primaryCollider = body.GetComponent<PolygonCollider2D>();
@@ -312,6 +307,15 @@ public static class FightScene
         enemy.punchHitPrefab = Prefab(hit);
         enemy.deadHitPrefab = Prefab(Obj("DeadHit", null));
         return Prefab(enemy);
+    }
+
+    /// <summary>
+    /// An enemy's attack animation: it turns the bite box on and cannot be stopped from 0.1 s to 0.6 s.
+    /// </summary>
+    static void BiteAnimation(BoundingBoxFollower bite, string name)
+    {
+        bite.skeletonAnimation.skeletonData.Define(name, 0.8f, Ev("IsBehittedAble", 0.1f, i: 0), Ev("IsBehittedAble", 0.6f, i: 1));
+        bite.attachmentsByAnimation[name] = "Bite";
     }
 
     static InventoryInputManager MakeBag(Transform canvas)
