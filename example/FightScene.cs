@@ -260,9 +260,11 @@ public static class FightScene
         tree.isSleep = true;
         tree.hiddenMask = "Hidden";
         tree.appearMask = "Enemy";
+        tree.GetComponent<MeleeController>().skeletonAnimation.initialFlipX = true;
 
         var trap = EnemyPrefab<EnemyTrap>("Trap");
         trap.StopDistance = 2;
+        trap.GetComponent<MeleeController>().skeletonAnimation.initialFlipX = true;
 
         var treasure = EnemyPrefab<EnemyTreasure>("Treasure");
         treasure.isMonster = true;

@@ -27,6 +27,15 @@ public class EnemyTests : GameTest
         enemy.SendMessage("Hit", new HitData(10000, Vector2.zero, Vector2.zero, Vector2.zero), SendMessageOptions.DontRequireReceiver);
     }
 
+    /// <summary>
+    /// The enemy's bites took the player's HP down by whole bites.
+    /// </summary>
+    void AssertBitten(Enemy enemy)
+    {
+        Assert.True(player.Hp < 100);
+        Assert.Equal(0, (100 - player.Hp) % enemy.Damage);
+    }
+
     void Punch(string attachment)
     {
         player.GetComponentInChildren<BoundingBoxFollower>().attachmentsByAnimation["attack"] = attachment;
@@ -160,7 +169,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void SleepingTreeHidesUntilHitAndPushesThePlayerBack()
+    public void SleepingTreeHidesUntilHitAndPushesThePlayerBackAndAnAwakeTreeBites()
     {
         var trees = Enumerable.Range(0, 10).Select(i => Spawn<EnemyTree>(20 + i * 4)).ToList();
         Host.RunFrames(2);
@@ -172,6 +181,11 @@ public class EnemyTests : GameTest
         Assert.Equal(LayerMask.NameToLayer("Enemy"), tree.GetComponent<MeleeController>().primaryCollider.gameObject.layer);
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.x < 0);
         Assert.Equal(100, player.Hp);
+
+        var awake = trees.Except(sleeping).First();
+        player.transform.position = awake.transform.position - new Vector3(0.9f, 0, 0);
+        Host.RunSeconds(3f);
+        AssertBitten(awake);
     }
 
     [Fact]
@@ -179,13 +193,14 @@ public class EnemyTests : GameTest
     {
         var trap = Spawn<EnemyTrap>(6);
         var controller = trap.GetComponent<MeleeController>();
-        controller.skeletonAnimation.Skeleton.FlipX = true;
         player.transform.position = new Vector3(20, 0, 0);
         Host.RunFrames(3);
         Assert.NotEqual(MeleeController.ActionState.ATTACK, controller.state);
         player.transform.position = new Vector3(4.5f, 0, 0);
         Host.RunFrames(3);
         Assert.Equal(MeleeController.ActionState.ATTACK, controller.state);
+        Host.RunSeconds(3f);
+        AssertBitten(trap);
         Kill(trap);
         Assert.Equal(30, trap.Hp);
         trap.Disarm();

@@ -243,6 +243,8 @@ namespace Spine.Unity
         /// <summary>The skeleton data (art); blank unless the host defines animations in it.</summary>
         public SkeletonData skeletonData = new SkeletonData();
         public Skeleton skeleton;
+        /// <summary>The facing the prefab holds; the skeleton built on Awake starts with it.</summary>
+        public bool initialFlipX;
 
         public Skeleton Skeleton
         {
@@ -253,7 +255,7 @@ namespace Spine.Unity
             }
         }
 
-        protected virtual void Awake() { skeleton = new Skeleton(skeletonData); }
+        protected virtual void Awake() { skeleton = new Skeleton(skeletonData) { FlipX = initialFlipX }; }
     }
 
     public class SkeletonAnimation : SkeletonRenderer
