@@ -713,14 +713,16 @@ public class InventoriesManager : MonoBehaviour, MMEventListener<MMGameEvent>
                 int quantity = item.Quantity;
 
                 // Neutral items are parked in SortInventory and put back below. Equipment goes to
-                // the town. Everything else is sold for its value.
+                // the town, or stays in the bag while the town has no free slot. Everything else is
+                // sold for its value.
                 switch (item.ItemClass)
                 {
                     case (ItemClasses.Neutral):
                         SortInventory.AddItem(item, quantity);
                         break;
                     case (ItemClasses.Equipment):
-                        TownInventory.AddItem(item, 1);
+                        if (!TownInventory.AddItem(item, 1))
+                        { continue; }
                         break;
                     default:
                         SellItem(item, quantity);

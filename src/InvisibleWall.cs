@@ -23,7 +23,7 @@ public class InvisibleWall : MonoBehaviour
         var maxX = Mathf.Min(player.position.x + 10, CameraFollower.GetMaxX() - 11);
         // Keeps the wall within 10 units behind and ahead of the player; y and z are always reset
         // to zero.
-        Pos.x = Mathf.Clamp(minX, transform.position.x, maxX);
+        Pos.x = Mathf.Clamp(transform.position.x, minX, maxX);
         transform.position = Pos;
     }
 

@@ -21,7 +21,10 @@ public class Lang : MonoBehaviour
 	{
 		// A second copy destroys itself so only the first instance survives scene loads.
 		if (instance != null)
+		{
 			GameObject.DestroyImmediate (gameObject);
+			return;
+		}
 		else
 			instance = this;
 		DontDestroyOnLoad (gameObject);

@@ -27,7 +27,7 @@ public class LangHu : LangStore
 		words.Add("1000_rubies", "1000 rubint");
 		words.Add("free_ruby", "Ingyen rubint");
 		words.Add("restore_purchase", "VÁSÁRLÁS VISSZÁLLÍTÁSA");
-		words.Add("share_for_10_rubies", "Oszd meg a játékot 100 rubintért");
+		words.Add("share_for_10_rubies", "Oszd meg a játékot 10 rubintért");
 		words.Add("like_facebook_10_rubies", "Like-old a Facebook oldalunkat 10 rubintért");
 		words.Add("share_googleplus_10_rubies", "Ossz meg minket a Google+-on 10 rubintért");
 		words.Add("rate_us_5_stars_10_rubies", "Értekelj minket 5 csillaggal 10 rubintért");

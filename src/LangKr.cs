@@ -25,7 +25,7 @@ public class LangKr : LangStore
 		words.Add("300_rubies", "루비 300개");
 		words.Add("1000_rubies", "루비 1000개");
 		words.Add("free_ruby", "무료 루비");
-		words.Add("restore_purchase", "환불하기");
+		words.Add("restore_purchase", "구매 복원");
 		words.Add("share_for_10_rubies", "이 게임을 공유하고 루비 10개 받기");
 		words.Add("like_facebook_10_rubies", "페이스북 페이지 좋아요 누르고 루비 10개 받기");
 		words.Add("share_googleplus_10_rubies", "구글+에 이 게임을 공유하고 루비 10개 받기");

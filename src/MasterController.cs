@@ -819,6 +819,9 @@ public class MasterController : GameCharacter {
         var targetMoveAmount = 0f;
         var velocity = rb.velocity;
 
+        // A step that another action replaces gives back the character collisions it ignored.
+        var wasStepping = state == ActionState.BACKSTEP || state == ActionState.FORWARDSTEP;
+
         //handle doActions
         if (doDead) {
             state = ActionState.DEAD;
@@ -922,6 +925,9 @@ public class MasterController : GameCharacter {
             velocity.x = flipped ? -forwardStepVelocity : forwardStepVelocity;
             savedXVelocity = velocity.x;
             IgnoreCharacterCollisions(true);
+        }
+        if (wasStepping && state != ActionState.BACKSTEP && state != ActionState.FORWARDSTEP) {
+            IgnoreCharacterCollisions(false);
         }
 
         // Runs every step regardless of state.

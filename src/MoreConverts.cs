@@ -72,15 +72,15 @@ public class LangPt : LangStore
         words.Add("you_won", "VOCÊ GANHOU!");
         words.Add("thank_you", "Obrigado!");
         words.Add("best_score", "Melhor Pontuação");
-        words.Add("gift_intro_text", "Você tem um presente com +3- Rubis GRÁTIS. \nAvalie nosso jogo e receberá.");
+        words.Add("gift_intro_text", "Você tem um presente com +30 Rubis GRÁTIS. \nAvalie nosso jogo e receberá.");
         words.Add("add_30_rubies", "+30 rubis");
         words.Add("thank_you_for_rubies", "Muito obrigado! \nGanhou 30 rubis ");
         words.Add("classic", "CLÁSSICO");
         words.Add("challenge", "DESAFIO");
         words.Add("adventure", "AVENTURA");
         // Placeholders {0} and {1} are positional format slots; callers must pass the count first
-        // and the seconds second, for example 500 and 60 giving "Colete 500 moedas em 60 seconds".
-        words.Add("collect_x_coins", "Colete {0} moedas em {1} seconds");
+        // and the seconds second, for example 500 and 60 giving "Colete 500 moedas em 60 segundos".
+        words.Add("collect_x_coins", "Colete {0} moedas em {1} segundos");
 		words.Add("you_got_x_coins", "Você obteve {0} moedas em {1} segundos");
 		words.Add("you_need_x_coins", "Você precisa de mais {0} moedas para passar de nivel");
 		words.Add("level_cleared", "PASSOU DE NÍVEL!");
@@ -157,7 +157,7 @@ public class LangRu : LangStore
         words.Add("buy_any_to_remove_ads", "(*) Купите любой набор рубинов и ОТКЛЮЧИТЕ РЕКЛАМУ!");
         words.Add("welcome_to_our_free_place", "Добро пожаловать в МИР СВОБОДЫ!");
         words.Add("watch_video", "Посмотреть видео");
-        words.Add("5_rubies", "55 рубинов");
+        words.Add("5_rubies", "5 рубинов");
         words.Add("try_again", "Попробовать еще раз");
         words.Add("paused", "ПАУЗА");
         words.Add("your_score", "Ваш результат");
@@ -335,9 +335,7 @@ public class LangTr : LangStore
         words.Add("you_won", "KAZANDINIZ!");
         words.Add("thank_you", "Teşekkür ederiz!");
         words.Add("best_score", "En İyi Puan ");
-        // The doubled backslash puts a literal backslash and n in the text rather than a line
-        // break, unlike the other packs' gift text.
-        words.Add("gift_intro_text", "Bir hediyeniz var. +30 BEDAVA yakut.\\nAlmak için lütfen bizi değerlendirip yorumlayın.");
+        words.Add("gift_intro_text", "Bir hediyeniz var. +30 BEDAVA yakut.\nAlmak için lütfen bizi değerlendirip yorumlayın.");
         words.Add("add_30_rubies", "+30 yakut");
         words.Add("thank_you_for_rubies", "Çok teşekkür ederiz! \n+30 yakut aldınız");
         words.Add("classic", "KLASİK");

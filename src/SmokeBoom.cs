@@ -20,6 +20,7 @@ public class SmokeBoom : MonoBehaviour
 
     Rigidbody2D rb;
     bool thrustActive = false;
+    bool exploded = false;
 
     void Start()
     {
@@ -85,6 +86,11 @@ public class SmokeBoom : MonoBehaviour
 
     void Impact(Vector2 point)
     {
+        // Destroy waits for the end of the frame, so a second contact in the same step must not
+        // explode the bomb again.
+        if (exploded)
+            return;
+        exploded = true;
         Collider2D[] hits = Physics2D.OverlapCircleAll(point, radius, targetMask);
         foreach (Collider2D c in hits)
         {
@@ -103,7 +109,6 @@ public class SmokeBoom : MonoBehaviour
         }
         Instantiate(impactPrefab, point, transform.rotation);
         SoundPalette.PlaySound("Monster/smokeboom", 1.0f, 1.0f, transform.position);
-        // The bomb is destroyed after one impact, so it explodes at most once.
         Destroy(gameObject);
     }
 

@@ -80,6 +80,28 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void AKnockdownEndsAStepsPassThroughAndAJumpLeavesTheGround()
+    {
+        var enemy = Spawn<EnemyDummy>(10);
+        var controller = enemy.GetComponent<MeleeController>();
+        var playerBody = player.GetComponent<MasterController>().primaryCollider;
+        Host.RunFrames(2);
+        controller.DoBackStep();
+        Host.RunFrames(1);
+        Assert.True(Physics2D.GetIgnoreCollision(controller.primaryCollider, playerBody));
+        controller.DoKnockDown(1);
+        Host.RunFrames(1);
+        Assert.Equal(MeleeController.ActionState.KNOCKDOWN, controller.state);
+        Assert.False(Physics2D.GetIgnoreCollision(controller.primaryCollider, playerBody));
+
+        Host.RunSeconds(3f);
+        controller.Input(Vector2.zero, true, true, false, false);
+        Host.RunFrames(3);
+        Assert.Equal(MeleeController.ActionState.JUMP, controller.state);
+        Assert.True(enemy.transform.position.y > 0.2f);
+    }
+
+    [Fact]
     public void HitFlashesTheEnemyWhite()
     {
         var enemy = Spawn<EnemyDummy>(10);

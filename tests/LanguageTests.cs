@@ -45,6 +45,16 @@ public class LanguageTests : GameTest
         Assert.Equal(start, Lang.instance.getText("start"));
     }
 
+    [Theory]
+    [InlineData("hu", "share_for_10_rubies", "Oszd meg a játékot 10 rubintért")]
+    [InlineData("ko", "restore_purchase", "구매 복원")]
+    public void OfferAndStoreLabelsSayWhatTheGameDoes(string code, string key, string text)
+    {
+        Host.LoadScene("Town");
+        Lang.instance.initLanguageWithCode(code);
+        Assert.Equal(text, Lang.instance.getText(key));
+    }
+
     [Fact]
     public void UnknownCodeKeepsTheTextsAndMissingKeysShowThemselves()
     {

@@ -103,6 +103,11 @@ public class LevelTests : GameTest
         Host.RunFrames(1);
         Assert.Equal(10, player.GetComponent<Rigidbody2D>().velocity.x, 0);
         Assert.Equal(100, player.Hp);
+
+        // a wall set more than 10 ahead of the player is pulled back
+        InvisibleWall.SetPosition(new Vector3(60, 0, 0));
+        Host.RunFrames(1);
+        Assert.Equal(player.transform.position.x + 10, InvisibleWall.instance.transform.position.x, 1);
     }
 
     [Fact]
@@ -163,6 +168,11 @@ public class LevelTests : GameTest
             bomb.targetMask = 1 << Build.PlayerLayer;
             bomb.impactPrefab = Host.Prefab(new GameObject("Impact"));
             go.transform.position = new Vector3(0, 1, 0);
+            // a crate where the player stands: the bomb touches both in the same step
+            var body = player.GetComponent<MasterController>().primaryCollider.bounds;
+            var crate = new GameObject("Crate", typeof(BoxCollider2D));
+            crate.GetComponent<BoxCollider2D>().size = body.size;
+            crate.transform.position = body.center;
         });
         bomb.Setup(5, 10, 7, 1.5f, 2);
         Host.RunFrames(2);

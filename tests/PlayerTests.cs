@@ -114,6 +114,14 @@ public class PlayerTests : GameTest
         Host.RunSeconds(1f);
         Assert.Equal(State.IDLE, controller.state);
         Assert.False(Physics2D.GetIgnoreCollision(enemyBody, controller.primaryCollider));
+
+        // a hit that cuts the step short also ends the pass-through
+        Control(player.ForwadStepBtn).Down();
+        Host.RunFrames(3);
+        player.Hit(Vector2.zero, 1, 1);
+        Host.RunFrames(1);
+        Assert.Equal(State.BEHITTED, controller.state);
+        Assert.False(Physics2D.GetIgnoreCollision(enemyBody, controller.primaryCollider));
     }
 
     [Fact]

@@ -103,6 +103,26 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void LootThatFindsTheTownFullStaysInTheBag()
+    {
+        Host.LoadScene("Town");
+        Host.RunSeconds(0.3f);
+        for (int i = 0; i < 15; i++) InventoriesManager.AddToTownInventory(Items.Masks[0]);
+        Singleton<GameSettings>.Instance.SaveGame();
+
+        Host.LoadScene("Fight");
+        Host.RunFrames(2);
+        Singleton<LootManager>.Instance.dropInventory.AddItem(Sword(EquipmentItem.ItemRarity.uncommon, 2), 1);
+        MissionManager.instance.BackTown();
+        Host.RunSeconds(0.3f);
+
+        Assert.True(InventoriesManager.IsTownInventoryFull());
+        var kept = InventoriesManager.instance.MainInventory.Content[0];
+        Assert.Equal("Sword_uncommon", kept.ItemID);
+        Assert.Equal(2, kept.GetInfo().level);
+    }
+
+    [Fact]
     public void TheStarterSwordComesOnceAndTheDungeonRunKeepsItsOwnFile()
     {
         Host.LoadScene("Fight");

@@ -233,6 +233,8 @@ public class TownTests : GameTest
         input.ToggleInventoryByIndex(1);
         Host.RunSeconds(0.3f);
         Assert.False(input.GetOpeningInventory());
+        Assert.Same(input.TownAvatarHolder, input.avatar.parent);
+        Assert.True(input.avatar.Find("Button").GetComponent<Button>().interactable);
 
         input.ToggleInventoryByIndex(3);
         EscapeHandler.instance.Escape();

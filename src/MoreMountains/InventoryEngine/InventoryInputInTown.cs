@@ -102,9 +102,12 @@ namespace MoreMountains.InventoryEngine
         /// </summary>
         public void ToggleIntventoryWithAvatar(CanvasGroup inventory)
         {
-            // Runs before the reparent because closing moves the avatar back to the town holder;
-            // reparenting afterwards leaves it in the panel holder.
+            // Closing already moved the avatar back to the town holder; only an open panel takes it.
             ToggleInventory(inventory);
+            if (OpeningInventory != inventory)
+            {
+                return;
+            }
             Transform AvatarHolder = characterAvatarHolder;
             switch (inventory.name)
             {
