@@ -30,25 +30,18 @@ public class LanguageTests : GameTest
     }
 
     [Theory]
-    [InlineData("fr", "COMMENCER")]
-    [InlineData("de", "START")]
-    [InlineData("es", "JUGAR")]
-    [InlineData("hu", "JÁTÉK")]
-    [InlineData("id", "MAIN")]
-    [InlineData("ko", "플레이")]
-    [InlineData("pl", "GRAJ")]
-    [InlineData("pt", "COMEÇAR")]
-    public void EveryPackIsReachableByItsCode(string code, string start)
-    {
-        Host.LoadScene("Town");
-        Lang.instance.initLanguageWithCode(code);
-        Assert.Equal(start, Lang.instance.getText("start"));
-    }
-
-    [Theory]
+    [InlineData("fr", "start", "COMMENCER")]
+    [InlineData("de", "start", "START")]
+    [InlineData("es", "start", "JUGAR")]
+    [InlineData("hu", "start", "JÁTÉK")]
+    [InlineData("id", "start", "MAIN")]
+    [InlineData("ko", "start", "플레이")]
+    [InlineData("pl", "start", "GRAJ")]
+    [InlineData("pt", "start", "COMEÇAR")]
+    // the offer and store labels say what the game does
     [InlineData("hu", "share_for_10_rubies", "Oszd meg a játékot 10 rubintért")]
     [InlineData("ko", "restore_purchase", "구매 복원")]
-    public void OfferAndStoreLabelsSayWhatTheGameDoes(string code, string key, string text)
+    public void EveryPackIsReachableByItsCode(string code, string key, string text)
     {
         Host.LoadScene("Town");
         Lang.instance.initLanguageWithCode(code);
