@@ -94,20 +94,9 @@ namespace MoreMountains.Tools
         }
     }
 
-    public class PersistentSingleton<T> : MonoBehaviour where T : Component
+    public class PersistentSingleton<T> : Singleton<T> where T : Component
     {
-        protected static T _instance;
-
-        public static T Instance
-        {
-            get
-            {
-                if (_instance == null) _instance = SceneInstance.FindOrCreate<T>();
-                return _instance;
-            }
-        }
-
-        protected virtual void Awake()
+        protected override void Awake()
         {
             if (_instance == null) {
                 _instance = this as T;
