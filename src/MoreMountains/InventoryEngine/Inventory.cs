@@ -142,12 +142,7 @@ namespace MoreMountains.InventoryEngine
 		/// </summary>
 		public virtual void ResizeArray(int newSize)
 		{
-			InventoryItem[] resized = new InventoryItem[newSize];
-			for (int i = 0; i < Mathf.Min(newSize, Content.Length); i++)
-			{
-				resized[i] = Content[i];
-			}
-			Content = resized;
+			System.Array.Resize(ref Content, newSize);
 		}
 
 		public virtual List<int> InventoryContains(string searchedID)
