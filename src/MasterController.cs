@@ -471,6 +471,7 @@ public class MasterController : GameCharacter {
     void FixedUpdate()
     {
         HandlePhysics();
+        attackWasPressed = false;
     }
 
     void LateUpdate()
@@ -553,9 +554,11 @@ public class MasterController : GameCharacter {
         }
 
         this.moveStick = moveStick;
-        // These are overwritten on every call, unlike the queued actions above. A press not seen
-        // by the next physics step is lost.
-        attackWasPressed = ATTACK_wasPressed;
+        // The held jump is overwritten on every call. An attack press is kept until the next
+        // physics step, which then drops it.
+        if (!attackWasPressed) {
+            attackWasPressed = ATTACK_wasPressed;
+        }
         jumpPressed = JUMP_isPressed;
     }
 

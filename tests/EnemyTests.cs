@@ -218,6 +218,13 @@ public class EnemyTests : GameTest
         player.transform.position = new Vector3(20, 0, 0);
         Host.RunFrames(3);
         Assert.NotEqual(MeleeController.ActionState.ATTACK, controller.state);
+        // In range for one frame and out again before the physics step: the bite still starts.
+        player.transform.position = new Vector3(4.5f, 0, 0);
+        controller.HandleInput(controller);
+        player.transform.position = new Vector3(20, 0, 0);
+        controller.HandleInput(controller);
+        Host.RunFrames(1);
+        Assert.Equal(MeleeController.ActionState.ATTACK, controller.state);
         player.transform.position = new Vector3(4.5f, 0, 0);
         Host.RunFrames(3);
         Assert.Equal(MeleeController.ActionState.ATTACK, controller.state);

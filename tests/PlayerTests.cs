@@ -59,7 +59,10 @@ public class PlayerTests : GameTest
     public void AttackPausesAtItsComboPointUntilTheNextPressOrTheWatchdog()
     {
         player.AttackButton.Down();
-        Host.RunFrames(3);
+        Host.RunFrames(1);
+        // A second frame's input before the physics step keeps the press.
+        controller.HandleInput(controller);
+        Host.RunFrames(2);
         Assert.Equal(State.ATTACK, controller.state);
         Assert.Equal("attack", controller.skeletonAnimation.AnimationName);
         Host.RunSeconds(0.45f);
