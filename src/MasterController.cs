@@ -12,9 +12,9 @@ using Spine.Unity;
 public class MasterController : GameCharacter {
 
     /// <summary>
-    /// Code elsewhere compares states by their position in this list. Below 3 means IDLE, WALK or
-    /// RUN; 5 or below adds JUMP, FALL and ATTACK; 6 to 8 is BACKSTEP, FORWARDSTEP and CHARGE.
-    /// Reordering or inserting members changes which states those checks match.
+    /// Code elsewhere compares states by their position in this list. Below JUMP means IDLE, WALK
+    /// or RUN; up to ATTACK adds JUMP, FALL and ATTACK; BACKSTEP to CHARGE is BACKSTEP, FORWARDSTEP
+    /// and CHARGE. Reordering or inserting members changes which states those checks match.
     /// </summary>
     public enum ActionState {
         IDLE, WALK, RUN, JUMP, FALL,
@@ -345,9 +345,9 @@ public class MasterController : GameCharacter {
     void HandleComplete(TrackEntry entry)
     {
         if (entry.Animation.Name == attackAnim) {
-            // Values 5 and below are IDLE through ATTACK. If another action has taken over before
-            // the attack clip ends, it is not cut back to idle.
-            if ((int)state <= 5) { // when attack is complete, if the player isn't changing actions, idle
+            // If another action has taken over before the attack clip ends, it is not cut back to
+            // idle.
+            if (state <= ActionState.ATTACK) { // when attack is complete, if the player isn't changing actions, idle
                 skeletonAnimation.AnimationName = idleAnim;
                 state = ActionState.IDLE;
             }
@@ -501,10 +501,10 @@ public class MasterController : GameCharacter {
             return;
         }
 
-        // States below 3 are IDLE, WALK and RUN. jumpPressed is set at the end of this method from
-        // the held button, so the button must be released before another jump can be queued;
+        // States below JUMP are IDLE, WALK and RUN. jumpPressed is set at the end of this method
+        // from the held button, so the button must be released before another jump can be queued;
         // holding it never jumps twice.
-        if (OnGround && (int)state < 3 && !jumpPressed) { // only jump when in the right state 
+        if (OnGround && state < ActionState.JUMP && !jumpPressed) { // only jump when in the right state 
             doJump = JUMP_wasPressed;
             if (doJump) {
                 jumpPressed = true;
@@ -884,7 +884,7 @@ public class MasterController : GameCharacter {
 
             // The state only changes from IDLE through ATTACK. In other states the request only
             // resumes a paused strike.
-            if ((int)state <= 5) {
+            if (state <= ActionState.ATTACK) {
                 state = ActionState.DOWNSTRIKE;
                 skeletonAnimation.AnimationName = downStrikeAnim;
             }
@@ -937,7 +937,7 @@ public class MasterController : GameCharacter {
         OnTopPlayerBounceCheck();
 
         //handle state transitions
-        if ((int)state < 3) { //idle, walk, run
+        if (state < ActionState.JUMP) { //idle, walk, run
             if (OnGround) {
                 if (absHorz > runThreshhold) {
                     targetMoveAmount = runSpeed * Mathf.Sign(horz);
@@ -1227,7 +1227,7 @@ public class MasterController : GameCharacter {
         }
 
         //handle skeleton flip
-        if ((int)state <= 5 || state == ActionState.BLOCK) {
+        if (state <= ActionState.ATTACK || state == ActionState.BLOCK) {
             if (Time.time > airControlLockoutTime) {
                 if (horz > deadZone) {
                     skeletonAnimation.Skeleton.FlipX = false;
@@ -1251,7 +1251,7 @@ public class MasterController : GameCharacter {
             }
         }
 
-        if ((int)state < 6 || (int)state > 8) {
+        if (state < ActionState.BACKSTEP || state > ActionState.CHARGE) {
             skeletonGhost.spawnRate = ghostMin;
         }
         else {
