@@ -201,7 +201,7 @@ public class InventoriesManager : MonoBehaviour, MMEventListener<MMGameEvent>
 
     public static string GetPlayerCoins()
     {
-        return string.Format("{0:#,0.#}", instance.playerCoins); ;
+        return string.Format("{0:#,0.#}", instance.playerCoins);
     }
 
     public static string GetPlayerMetal()
@@ -287,7 +287,7 @@ public class InventoriesManager : MonoBehaviour, MMEventListener<MMGameEvent>
 
         // Common items always cost coins. Other rarities pay coins for levels 0 to 2 and gems from
         // level 3. For example, an epic item at level 3 costs 150 gems.
-        if (info.rarity == 0 || info.level < 3)
+        if (info.rarity == EquipmentItem.ItemRarity.common || info.level < 3)
         {
             if (cost <= instance.playerCoins)
             {

@@ -447,7 +447,7 @@ public class MasterController : GameCharacter {
                     break;
                 case "IsBehittedAble":
                     // Any nonzero intValue marks the fighter as able to be hit.
-                    isBehittedAble = e.intValue == 0 ? false : true;
+                    isBehittedAble = e.intValue != 0;
                     break;
             }
 
@@ -1347,7 +1347,7 @@ public class MasterController : GameCharacter {
     {
         // Applies the change from each other character's side; this fighter itself is skipped.
         foreach(GameCharacter gc in GameCharacter.All) {
-            if (gc == (GameCharacter)this) {
+            if (gc == this) {
                 continue;
             }
             gc.IgnoreCollision(primaryCollider, ignore);
@@ -1437,7 +1437,7 @@ public class MasterController : GameCharacter {
     {
         doKnockDown = true;
         // fromSign -1 faces the fighter left; any other value faces right.
-        skeletonAnimation.Skeleton.FlipX = fromSign == -1 ? true : false;
+        skeletonAnimation.Skeleton.FlipX = fromSign == -1;
     }
 
     public bool GetBehittedAble()

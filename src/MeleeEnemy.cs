@@ -30,7 +30,7 @@ Hit(data.velocity,data.damage,data.origin.x>data.point.x?1:-1,true);}
 protected override void Hit(Vector2 velocity,float damage,int fromSign,bool ForcePushBack=false){if(Hp<=0){return;}
 // When the enemy is not behittable, unforced hits still deal damage but leave its velocity
 // unchanged. The final velocity goes to Dead on a lethal hit.
-_health.TakeDamage(damage);if(_controller.GetBehittedAble()){_controller.DoBehitted();}else if(!ForcePushBack){velocity=Vector2.zero;;}if(Hp<=0){Dead(velocity);}else{_controller.SetVelocity(velocity);}}public override float GetPlayerDisOnRange(float distance){RaycastHit2D hit=_controller.GetPlayerCastDis(distance);if(hit.collider!=null){
+_health.TakeDamage(damage);if(_controller.GetBehittedAble()){_controller.DoBehitted();}else if(!ForcePushBack){velocity=Vector2.zero;}if(Hp<=0){Dead(velocity);}else{_controller.SetVelocity(velocity);}}public override float GetPlayerDisOnRange(float distance){RaycastHit2D hit=_controller.GetPlayerCastDis(distance);if(hit.collider!=null){
 // The facing ray's hit distance is preferred. Without a hit, the horizontal gap to the target is
 // used.
 return hit.distance;}return Mathf.Abs(target.transform.position.x-transform.position.x);}

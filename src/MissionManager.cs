@@ -132,7 +132,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
         curFpDisplay = curFp;
         // Both display values start at the loaded amount, so the counter does not count up from
         // zero.
-        curTxtFp = (float)curFp;
+        curTxtFp = curFp;
         GetAllRevivePotions();
     }
 
@@ -243,7 +243,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
         looted.SetActive(true);
         if (eslapTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(eslapTime)) + "s)";
         if (lvUpCount > 0) lvUpCountTxt.text = "(up " + lvUpCount + " lv";
-        fpCompleteTxt.text = string.Format("{0:#,0.#}", (int)curFp);
+        fpCompleteTxt.text = string.Format("{0:#,0.#}", curFp);
         expGainTxt.text = "+" + string.Format("{0:#,0.#}", Singleton<GameSettings>.Instance.player._levelStat.GetExpGain());
         victoryTitle.text = "Victory!";
         Singleton<GameSettings>.Instance.PauseGame();
@@ -459,7 +459,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
         victorySkel.gameObject.SetActive(false);
         if (eslapTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(eslapTime)) + "s)";
         if (lvUpCount > 0) lvUpCountTxt.text = "(up " + lvUpCount + " lv";
-        fpCompleteTxt.text = string.Format("{0:#,0.#}", (int)curFp) + "/" + string.Format("{0:#,0.#}", FpNeed);
+        fpCompleteTxt.text = string.Format("{0:#,0.#}", curFp) + "/" + string.Format("{0:#,0.#}", FpNeed);
         expGainTxt.text = "+" + string.Format("{0:#,0.#}", Singleton<GameSettings>.Instance.player._levelStat.GetExpGain());
         penaltyMess.SetActive(true);
         looted.SetActive(false);

@@ -59,7 +59,7 @@ public class SmokeBoom : MonoBehaviour
         }
         // Hitting a non-target layer still explodes the bomb, but at its own position instead of
         // the contact point.
-        if(impacted == false)
+        if(!impacted)
             Impact(transform.position);
     }
 

@@ -36,7 +36,7 @@ namespace MoreMountains.InventoryEngine
                 InitializeSlotPrefab();
             }
 
-            GameObject newObject = (GameObject)Instantiate(_slotPrefab);
+            GameObject newObject = Instantiate(_slotPrefab);
             // Each grid holds 16 slots, so integer division picks the grid; slot 35 goes to grid
             // 2. InventoryGrid needs an entry for every block of 16.
             int whichGridIsIt = Mathf.FloorToInt(i / 16);

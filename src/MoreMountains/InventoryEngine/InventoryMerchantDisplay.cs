@@ -39,7 +39,7 @@ namespace MoreMountains.InventoryEngine {
             {
                 SlotContainer[i].GetComponent<InventorySlot>().DrawIcon(TargetInventory.Content[i], i, IsDrag);
 
-                GameObject newCostObj = Instantiate(costPref, SlotContainer[i].transform) as GameObject;
+                GameObject newCostObj = Instantiate(costPref, SlotContainer[i].transform);
                 RectTransform newCostRect = newCostObj.GetComponent<RectTransform>();
                 // The cost prefab must have an Image as child 0 and a Text as child 1.
                 Image typeImg = newCostObj.transform.GetChild(0).GetComponent<Image>();
@@ -77,7 +77,7 @@ namespace MoreMountains.InventoryEngine {
                 InitializeSlotPrefab();
             }
 
-            var slot = Instantiate(_slotPrefab) as GameObject;
+            var slot = Instantiate(_slotPrefab);
 
             // Sixteen slots per grid page: slots 0 to 15 go on grid 0, and slot 20 gives 20 / 16 =
             // 1.
@@ -121,7 +121,7 @@ namespace MoreMountains.InventoryEngine {
             // Only filled slots get a price label.
             if (!InventoryItem.IsNull(TargetInventory.Content[i]))
             {
-                GameObject newCostObj = Instantiate(costPref, slot.transform) as GameObject;
+                GameObject newCostObj = Instantiate(costPref, slot.transform);
                 RectTransform newCostRect = newCostObj.GetComponent<RectTransform>();
                 Image typeImg = newCostObj.transform.GetChild(0).GetComponent<Image>();
                 Text txt = newCostObj.transform.GetChild(1).GetComponent<Text>();
