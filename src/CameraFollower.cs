@@ -87,21 +87,21 @@ public class CameraFollower : MonoBehaviour
         // written to min.x lasts only until the next goal calculation.
         min.x = InvisibleWall.instance.transform.position.x + 11f;
 
-        Vector3 temp = offset_1;
+        Vector3 offset = offset_1;
 
         if (secondTarget != null)
         {
             if(isFocusSecondTarget)
             {
-                temp = focusOffset;
+                offset = focusOffset;
             }
             else
             {
-                temp = offset_2;
+                offset = offset_2;
             }
         }
 
-        Vector3 result = t.position + temp;
+        Vector3 result = t.position + offset;
 
         if (t.GetComponent<Rigidbody2D>())
         {

@@ -40,14 +40,14 @@ public class Enemy : MonoBehaviour
     public int Fp { get; protected set; }
     protected bool damaged = false;
     protected Color defaultColor = Color.black;
-    protected MaterialPropertyBlock proterty;
+    protected MaterialPropertyBlock propertyBlock;
     protected MeshRenderer mesh;
     protected virtual void Start()
     {
         // Start runs after SetUpEnemy may already have filled _health, so only scene lookups
         // happen here.
         target = MoreMountains.Tools.Singleton<GameSettings>.Instance.player;
-        proterty = new MaterialPropertyBlock();
+        propertyBlock = new MaterialPropertyBlock();
         mesh = GetComponentInChildren<MeshRenderer>();
         GetComponent<TouchScript.Gestures.TapGesture>().Tapped += TappedHandler;
     }
@@ -63,8 +63,8 @@ public class Enemy : MonoBehaviour
         else
             defaultColor = Color.Lerp(defaultColor, Color.black, 3 * Time.deltaTime);
 
-        proterty.SetColor("_Black", defaultColor);
-        mesh.SetPropertyBlock(proterty);
+        propertyBlock.SetColor("_Black", defaultColor);
+        mesh.SetPropertyBlock(propertyBlock);
 
         damaged = false;
     }
@@ -156,8 +156,8 @@ public class Enemy : MonoBehaviour
     {
         yield return null;
         defaultColor = Color.white;
-        proterty.SetColor("_Black", defaultColor);
-        mesh.SetPropertyBlock(proterty);
+        propertyBlock.SetColor("_Black", defaultColor);
+        mesh.SetPropertyBlock(propertyBlock);
 
 
         yield return new WaitForSeconds(.25f);
@@ -165,8 +165,8 @@ public class Enemy : MonoBehaviour
         while (defaultColor != Color.black)
         {
             defaultColor = Color.Lerp(defaultColor, Color.black, 3 * Time.deltaTime);
-            proterty.SetColor("_Black", defaultColor);
-            mesh.SetPropertyBlock(proterty);
+            propertyBlock.SetColor("_Black", defaultColor);
+            mesh.SetPropertyBlock(propertyBlock);
             yield return new WaitForSeconds(.02f);
         }
 

@@ -30,7 +30,7 @@ public class FlickSkillHandler : MonoBehaviour
         instance = this;
         gesture = GetComponent<FlickGesture>();
         // Subscribed here and removed in OnDisable, so a disabled handler receives no flicks.
-        gesture.Flicked += FLickHandler;
+        gesture.Flicked += FlickHandler;
         tapGesture = GetComponent<TapGesture>();
         pressGesture = GetComponent<PressGesture>();
         pressGesture.Pressed += PressHandler;
@@ -40,12 +40,12 @@ public class FlickSkillHandler : MonoBehaviour
 
     private void OnDisable()
     {
-        gesture.Flicked -= FLickHandler;
+        gesture.Flicked -= FlickHandler;
         pressGesture.Pressed -= PressHandler;
         releaseGesture.Released -= ReleasedHandler;
     }
 
-    private void FLickHandler(object sender, System.EventArgs e)
+    private void FlickHandler(object sender, System.EventArgs e)
     {
         if(gesture.ScreenFlickVector.x > 0){
             player.DoLookRight();

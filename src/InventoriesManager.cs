@@ -26,7 +26,7 @@ public class InventoriesManager : MonoBehaviour, MMEventListener<MMGameEvent>
     public BlackSmith blackSmith;
     public HealingPool healingPool;
 
-    static int[] merchanSlot = { 2, 2, 3, 3, 4, 4, 5, 5, 6, 6 };
+    static int[] merchantSlots = { 2, 2, 3, 3, 4, 4, 5, 5, 6, 6 };
     /// <summary>
     /// Gems are read from DBManager on every access. Coins, metal and technic live on this instance
     /// and are written in Save.

@@ -121,9 +121,9 @@ public class Lang : MonoBehaviour
     /// <summary>
     /// Saves the code immediately so the choice survives a restart, then rebuilds the dictionary.
     /// </summary>
-    public void setLanguage(string anid)
+    public void setLanguage(string aCode)
     {
-        currentLanguageCode = anid;
+        currentLanguageCode = aCode;
         PlayerPrefs.SetString("currentLanguageCodeKey", currentLanguageCode);
         PlayerPrefs.Save();
         initLanguageWithCode(currentLanguageCode);
@@ -142,13 +142,13 @@ public class Lang : MonoBehaviour
     /// Returns the key itself when missing, so untranslated keys show up as raw text rather than
     /// blank.
     /// </summary>
-    public string getText(string awd)
+    public string getText(string aKey)
     {
-        if(words.ContainsKey(awd))
+        if(words.ContainsKey(aKey))
         {
-            return words[awd];
+            return words[aKey];
         }
-        return awd;
+        return aKey;
     }
 
 

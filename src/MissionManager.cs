@@ -230,7 +230,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
             yield return null;
         }
 
-        float eslapTime = Singleton<FightManager>.Instance.GetEslaptedTime();
+        float elapsedTime = Singleton<FightManager>.Instance.GetEslaptedTime();
         int lvUpCount = Singleton<GameSettings>.Instance.player._levelStat.GetLvUpCount();
 
         // The game is paused after the panel opens. CalculateItems uses real-time waits, so it
@@ -241,7 +241,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
         failSkelPanel.gameObject.SetActive(false);
         penaltyMess.SetActive(false);
         looted.SetActive(true);
-        if (eslapTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(eslapTime)) + "s)";
+        if (elapsedTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(elapsedTime)) + "s)";
         if (lvUpCount > 0) lvUpCountTxt.text = "(up " + lvUpCount + " lv";
         fpCompleteTxt.text = string.Format("{0:#,0.#}", curFp);
         expGainTxt.text = "+" + string.Format("{0:#,0.#}", Singleton<GameSettings>.Instance.player._levelStat.GetExpGain());
@@ -450,14 +450,14 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
     {
         // This wait uses scaled time, and the game was resumed just before it.
         yield return new WaitForSeconds(2f);
-        float eslapTime = Singleton<FightManager>.Instance.GetEslaptedTime();
+        float elapsedTime = Singleton<FightManager>.Instance.GetEslaptedTime();
         int lvUpCount = Singleton<GameSettings>.Instance.player._levelStat.GetLvUpCount();
 
         ToggleInventory(VictoryPanel);
         failSkelPanel.AnimationState.SetAnimation(1, "anim", false);
         SoundPalette.PlaySound("mission_fail", 1f, 1f, transform.position);
         victorySkel.gameObject.SetActive(false);
-        if (eslapTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(eslapTime)) + "s)";
+        if (elapsedTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(elapsedTime)) + "s)";
         if (lvUpCount > 0) lvUpCountTxt.text = "(up " + lvUpCount + " lv";
         fpCompleteTxt.text = string.Format("{0:#,0.#}", curFp) + "/" + string.Format("{0:#,0.#}", FpNeed);
         expGainTxt.text = "+" + string.Format("{0:#,0.#}", Singleton<GameSettings>.Instance.player._levelStat.GetExpGain());
@@ -551,9 +551,9 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
     public static string ConverSecondToMin(int second)
     {
         int hh = second / 3600;
-        int ho = second % 3600;
-        int mm = ho / 60;
-        int ss = ho % 60;
+        int remainder = second % 3600;
+        int mm = remainder / 60;
+        int ss = remainder % 60;
         string hhh = "00";
         string mmm = "00";
         string sss = "00";

@@ -42,26 +42,26 @@ public class ParticleSeek : MonoBehaviour
         if (!isMove)
             return;
         // We'll need an array of particles of a length equal to the amount of particles currently alive.
-        ParticleSystem.Particle[] m_Particles = new ParticleSystem.Particle[ps.particleCount];
+        ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
         // Populate the array with particle data
-        ps.GetParticles(m_Particles);
+        ps.GetParticles(particles);
         // Iterate through each particle . . . .
-        for (var i = 0; i < m_Particles.Length; i++)
+        for (var i = 0; i < particles.Length; i++)
         {
             // . . . and for each one, get its current data
-            ParticleSystem.Particle y = m_Particles[i];
+            ParticleSystem.Particle particle = particles[i];
             // Workout the particle's position in world space
-            Vector3 targetDir = transform.TransformPoint(y.position);
+            Vector3 particlePosition = transform.TransformPoint(particle.position);
             // Workout the direction from the particle to the target
-            Vector3 dirToTarget = (target.position - targetDir).normalized;
+            Vector3 dirToTarget = (target.position - particlePosition).normalized;
             // Calculate a force to add based on the direction, the multiplier and the frame time
             Vector3 addForce = dirToTarget * force * Time.deltaTime;
             // Increment the particle's velocity based on the force calculated
-            y.velocity += addForce;
+            particle.velocity += addForce;
             // Write the modified particle back into the array
-            m_Particles[i] = y;
+            particles[i] = particle;
         }
         // Apply the particle changes to the particle system
-        ps.SetParticles(m_Particles, m_Particles.Length);
+        ps.SetParticles(particles, particles.Length);
     }
 }

@@ -24,7 +24,7 @@ public class PlayerTutorial : MonoBehaviour
     private CanvasGroup chargeBtn;
     private CanvasGroup pushBackBtn;
     private CanvasGroup attackBtn;
-    private CanvasGroup stepForwardkBtn;
+    private CanvasGroup stepForwardBtn;
     private CanvasGroup leftBtn;
     private CanvasGroup rightBtn;
     private CanvasGroup ultimateBtn;
@@ -51,14 +51,14 @@ public class PlayerTutorial : MonoBehaviour
         chargeBtn = inputPlayer.ChargeBtn.GetComponent<CanvasGroup>();
         pushBackBtn = inputPlayer.HeadPunchBtn.GetComponent<CanvasGroup>();
         attackBtn = inputPlayer.AttackBtn.GetComponent<CanvasGroup>();
-        stepForwardkBtn = inputPlayer.ForwadStepBtn.GetComponent<CanvasGroup>();
+        stepForwardBtn = inputPlayer.ForwadStepBtn.GetComponent<CanvasGroup>();
         leftBtn = inputPlayer.LeftBtn;
         rightBtn = inputPlayer.RightBtn;
         ultimateBtn = inputPlayer.DownStrikeBtn.GetComponent<CanvasGroup>();
         chargeBtn.gameObject.SetActive(false);
         pushBackBtn.gameObject.SetActive(false);
         attackBtn.gameObject.SetActive(false);
-        stepForwardkBtn.gameObject.SetActive(false);
+        stepForwardBtn.gameObject.SetActive(false);
         leftBtn.gameObject.SetActive(false);
         rightBtn.gameObject.SetActive(false);
         ultimateBtn.gameObject.SetActive(false);
@@ -126,13 +126,13 @@ public class PlayerTutorial : MonoBehaviour
         }
         yield return new WaitForSeconds(0.8f);
         StartCoroutine(playerDialog.StartMess(dialogs[2], 0, true));
-        stepForwardkBtn.gameObject.SetActive(true);
+        stepForwardBtn.gameObject.SetActive(true);
         // Without the false argument the guide keeps its world position, but the localPosition
         // reset below still centres it on the button.
-        guideElement.SetParent(stepForwardkBtn.transform);
+        guideElement.SetParent(stepForwardBtn.transform);
         guideElement.localPosition = Vector3.zero;
         circleGuide.SetActive(true);
-        stepForwardkBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => DashBtnDown());
+        stepForwardBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => DashBtnDown());
         yield return true;
     }
 
@@ -140,7 +140,7 @@ public class PlayerTutorial : MonoBehaviour
     {
         Singleton<GameSettings>.Instance.ResumeGame();
         circleGuide.SetActive(false);
-        stepForwardkBtn.gameObject.GetComponent<Button>().enabled = false;
+        stepForwardBtn.gameObject.GetComponent<Button>().enabled = false;
         StartCoroutine(LookLeftGuide());
     }
     
@@ -187,7 +187,7 @@ public class PlayerTutorial : MonoBehaviour
         yield return new WaitForSecondsRealtime(1);
         gesture.Flicked += LookRight;
         // The rage fill and the cyclone step run alongside the swipe-right prompt.
-        StartCoroutine(StartIncreseRage());
+        StartCoroutine(StartIncreaseRage());
         StartCoroutine(TargetCycloneEnemy());
         yield return true;
     }
@@ -195,7 +195,7 @@ public class PlayerTutorial : MonoBehaviour
     IEnumerator TargetCycloneEnemy()
     {
         // Dash stays hidden until CycloneBtn restores it together with the other buttons.
-        stepForwardkBtn.gameObject.SetActive(false);
+        stepForwardBtn.gameObject.SetActive(false);
         while (inputPlayer.target == null)
         {
             yield return null;
@@ -217,7 +217,7 @@ public class PlayerTutorial : MonoBehaviour
         inputPlayer.isPause = false;
     }
     
-    IEnumerator StartIncreseRage()
+    IEnumerator StartIncreaseRage()
     {
         // Adds rage every 0.03 s until GetRage reaches 100. Ending the loop depends on
         // IncreaseRage raising that value.
@@ -243,15 +243,15 @@ public class PlayerTutorial : MonoBehaviour
 
     private void LookLeft(object sender, System.EventArgs e)
     {
-        bool tru = false;
+        bool flicked = false;
         // Only a leftward flick (negative x) counts. Any other flick keeps the handler subscribed,
         // so the prompt stays up.
         if (gesture.ScreenFlickVector.x < 0)
         {
-            tru = true;
+            flicked = true;
             inputPlayer.DoLookLeft();
         }
-        if (tru == true )
+        if (flicked)
         {
             swipeLeft.SetActive(false);
             Singleton<GameSettings>.Instance.ResumeGame();
@@ -263,14 +263,14 @@ public class PlayerTutorial : MonoBehaviour
 
     private void LookRight(object sender, System.EventArgs e)
     {
-        bool tru = false;
+        bool flicked = false;
         // Only a rightward flick (positive x) completes this step.
         if (gesture.ScreenFlickVector.x > 0)
         {
-            tru = true;
+            flicked = true;
             inputPlayer.DoLookRight();
         }
-        if (tru == true)
+        if (flicked)
         {
             swipeLeft.SetActive(false);
             Singleton<GameSettings>.Instance.ResumeGame();
@@ -283,7 +283,7 @@ public class PlayerTutorial : MonoBehaviour
     /// </summary>
     public void CycloneBtn()
     {
-        stepForwardkBtn.gameObject.SetActive(true);
+        stepForwardBtn.gameObject.SetActive(true);
         chargeBtn.gameObject.SetActive(true);
         pushBackBtn.gameObject.SetActive(true);
         swipeLeft.SetActive(false);

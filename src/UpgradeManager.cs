@@ -55,7 +55,7 @@ public class UpgradeManager : MonoBehaviour
   protected Animator _animator;
   protected CanvasGroup _canvasGroup;
   HouseUpgradeItem blackSmithItem, merchantItem, healingPoolItem;
-  int blackmisthNextLv, merchantNextLv, healingPoolNextLv;
+  int blackSmithNextLv, merchantNextLv, healingPoolNextLv;
 
   /// <summary>
   /// Each cost entry is { coins or gems, material amount, item count or type } as passed to
@@ -133,7 +133,7 @@ public class UpgradeManager : MonoBehaviour
   /// </summary>
   public void Upgrade(string catName, int nextCategoryLv, Dictionary<int, int[]> curCost)
   {
-    bool isUpgradeSucess = false;
+    bool isUpgradeSuccess = false;
     switch (catName)
     {
       case "Healing Pool":
@@ -142,15 +142,15 @@ public class UpgradeManager : MonoBehaviour
         if (nextCategoryLv <= 3)
         {
           if (InventoriesManager.IsCheckOutSucess(curCost[nextCategoryLv][0]))
-            isUpgradeSucess = true;
+            isUpgradeSuccess = true;
         }
         else
         {
           if (InventoriesManager.IsCheckOutGemSucess(curCost[nextCategoryLv][0]))
-            isUpgradeSucess = true;
+            isUpgradeSuccess = true;
         }
 
-        if (isUpgradeSucess)
+        if (isUpgradeSuccess)
         {
           InventoriesManager.SetCategoriesLv(catName, nextCategoryLv);
           // Rebuilding refreshes the label, price and button handler for the new next level.

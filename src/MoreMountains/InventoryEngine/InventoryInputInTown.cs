@@ -48,9 +48,9 @@ namespace MoreMountains.InventoryEngine
             // Panels only fade in from here, so starting them at zero keeps them hidden until the
             // first open.
             TargetInventoryContainer.alpha = 0;
-            foreach (CanvasGroup i in GroupOfInventory)
+            foreach (CanvasGroup group in GroupOfInventory)
             {
-                i.alpha = 0;
+                group.alpha = 0;
             }
         }
 
@@ -108,14 +108,14 @@ namespace MoreMountains.InventoryEngine
             {
                 return;
             }
-            Transform AvatarHolder = characterAvatarHolder;
+            Transform avatarHolder = characterAvatarHolder;
             switch (inventory.name)
             {
                 // Matched by the panel's GameObject name, so renaming that panel sends the avatar
                 // to the character holder instead.
-                case "Healing Pool": AvatarHolder = healingPoolAvatarHolder; break;
+                case "Healing Pool": avatarHolder = healingPoolAvatarHolder; break;
             }
-            avatar.SetParent(AvatarHolder);
+            avatar.SetParent(avatarHolder);
             avatar.anchoredPosition = Vector3.zero;
             // Expects a child named "Button" with a Button component; without it this line throws.
             avatar.transform.Find("Button").GetComponent<Button>().interactable = false;
