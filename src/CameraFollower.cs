@@ -25,7 +25,7 @@ public class CameraFollower : MonoBehaviour
 
     protected MasterController playerController;
 
-    static public void SetBackGroundCorlor(Color c)
+    static public void SetBackgroundColor(Color c)
     {
         instance.GetComponent<Camera>().backgroundColor = c;
     }

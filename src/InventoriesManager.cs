@@ -357,7 +357,7 @@ public class InventoriesManager : MonoBehaviour, MMEventListener<MMGameEvent>
         return false;
     }
 
-    public static bool IsCheckOutSucess(int cost)
+    public static bool IsCheckOutSuccess(int cost)
     {
         if (cost <= instance.playerCoins)
         {
@@ -367,7 +367,7 @@ public class InventoriesManager : MonoBehaviour, MMEventListener<MMGameEvent>
         return false;
     }
 
-    public static bool IsCheckOutGemSucess(int cost)
+    public static bool IsCheckOutGemSuccess(int cost)
     {
         if (cost <= playerGems)
         {

@@ -241,7 +241,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
         failSkelPanel.gameObject.SetActive(false);
         penaltyMess.SetActive(false);
         looted.SetActive(true);
-        if (elapsedTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(elapsedTime)) + "s)";
+        if (elapsedTime > 0) eslaptedTimeTxt.text = "(" + ConvertSecondToMin(Mathf.RoundToInt(elapsedTime)) + "s)";
         if (lvUpCount > 0) lvUpCountTxt.text = "(up " + lvUpCount + " lv";
         fpCompleteTxt.text = string.Format("{0:#,0.#}", curFp);
         expGainTxt.text = "+" + string.Format("{0:#,0.#}", Singleton<GameSettings>.Instance.player._levelStat.GetExpGain());
@@ -457,7 +457,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
         failSkelPanel.AnimationState.SetAnimation(1, "anim", false);
         SoundPalette.PlaySound("mission_fail", 1f, 1f, transform.position);
         victorySkel.gameObject.SetActive(false);
-        if (elapsedTime > 0) eslaptedTimeTxt.text = "(" + ConverSecondToMin(Mathf.RoundToInt(elapsedTime)) + "s)";
+        if (elapsedTime > 0) eslaptedTimeTxt.text = "(" + ConvertSecondToMin(Mathf.RoundToInt(elapsedTime)) + "s)";
         if (lvUpCount > 0) lvUpCountTxt.text = "(up " + lvUpCount + " lv";
         fpCompleteTxt.text = string.Format("{0:#,0.#}", curFp) + "/" + string.Format("{0:#,0.#}", FpNeed);
         expGainTxt.text = "+" + string.Format("{0:#,0.#}", Singleton<GameSettings>.Instance.player._levelStat.GetExpGain());
@@ -548,7 +548,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
     /// <summary>
     /// 3725 gives "01 : 02 : 05" and 125 gives "02 : 05". Hours are shown only when non-zero.
     /// </summary>
-    public static string ConverSecondToMin(int second)
+    public static string ConvertSecondToMin(int second)
     {
         int hh = second / 3600;
         int remainder = second % 3600;

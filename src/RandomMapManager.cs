@@ -60,6 +60,6 @@ public class RandomMapManager : MonoBehaviour
             offset += 125;
         }
 
-        CameraFollower.SetBackGroundCorlor(mapPack.bgColor);
+        CameraFollower.SetBackgroundColor(mapPack.bgColor);
     }
 }

@@ -141,12 +141,12 @@ public class UpgradeManager : MonoBehaviour
         // gems.
         if (nextCategoryLv <= 3)
         {
-          if (InventoriesManager.IsCheckOutSucess(curCost[nextCategoryLv][0]))
+          if (InventoriesManager.IsCheckOutSuccess(curCost[nextCategoryLv][0]))
             isUpgradeSuccess = true;
         }
         else
         {
-          if (InventoriesManager.IsCheckOutGemSucess(curCost[nextCategoryLv][0]))
+          if (InventoriesManager.IsCheckOutGemSuccess(curCost[nextCategoryLv][0]))
             isUpgradeSuccess = true;
         }
 

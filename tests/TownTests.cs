@@ -271,8 +271,8 @@ public class TownTests : GameTest
         Assert.Equal(new[] { "Cloak_special", "Mask_special", "Sword_special" }, manager.TownInventory.Content.Take(3).Select(i => i.ItemID));
 
         Assert.Equal("01 : 01 : 05", InventoriesManager.ConvertSecondToTime(3665));
-        Assert.Equal("01 : 05", MissionManager.ConverSecondToMin(65));
-        Assert.Equal("01 : 00 : 05", MissionManager.ConverSecondToMin(3605));
+        Assert.Equal("01 : 05", MissionManager.ConvertSecondToMin(65));
+        Assert.Equal("01 : 00 : 05", MissionManager.ConvertSecondToMin(3605));
         Assert.Equal("#ff0808", InventoriesManager.GetColorByLv(5));
         Assert.Equal("#c29b70", InventoriesManager.GetColorByLv(9));
     }
