@@ -102,7 +102,7 @@ public class FightManager : Singleton<FightManager>
         enemy.SetUpEnemy(overallPoint, xpPerEnemy, fpPerEnemy);
     }
 
-    public float GetEslaptedTime()
+    public float GetElapsedTime()
     {
         return Time.time - startTime;
     }

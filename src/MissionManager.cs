@@ -230,7 +230,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
             yield return null;
         }
 
-        float elapsedTime = Singleton<FightManager>.Instance.GetEslaptedTime();
+        float elapsedTime = Singleton<FightManager>.Instance.GetElapsedTime();
         int lvUpCount = Singleton<GameSettings>.Instance.player._levelStat.GetLvUpCount();
 
         // The game is paused after the panel opens. CalculateItems uses real-time waits, so it
@@ -450,7 +450,7 @@ public class MissionManager : MonoBehaviour, MMEventListener<MMGameEvent>
     {
         // This wait uses scaled time, and the game was resumed just before it.
         yield return new WaitForSeconds(2f);
-        float elapsedTime = Singleton<FightManager>.Instance.GetEslaptedTime();
+        float elapsedTime = Singleton<FightManager>.Instance.GetElapsedTime();
         int lvUpCount = Singleton<GameSettings>.Instance.player._levelStat.GetLvUpCount();
 
         ToggleInventory(VictoryPanel);
